@@ -163,7 +163,7 @@ public class Prop_Accessory : MonoBehaviour
         gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
         if (thisAccessoryType == kindOfAccessory.glasses)
         {
-            if (thisDollsHead.dollSpecies == Doll_Controller.species.adult)
+            if (thisDollsHead.dollSpecies == Doll_Controller.species.cat)
             {
                 if (!thisDollsHead.dollIsSleeping)
                 {
@@ -253,7 +253,7 @@ public class Prop_Accessory : MonoBehaviour
         }
         else if (thisAccessoryType == kindOfAccessory.beard)
         {
-            if (thisDollsHead.dollSpecies == Doll_Controller.species.adult)
+            if (thisDollsHead.dollSpecies == Doll_Controller.species.cat)
             {
                 if (!thisDollsHead.dollIsSleeping)
                 {

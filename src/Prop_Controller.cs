@@ -270,7 +270,7 @@ public class Prop_Controller : MonoBehaviour
 	{
 		if (!isSelected)
 		{
-			if (CollisionMask == ENV_FloorCollider.FloorCollidesWith.None || CollisionMask == ENV_FloorCollider.FloorCollidesWith.Prop)
+			if (CollisionMask == ENV_FloorCollider.FloorCollidesWith.Both || CollisionMask == ENV_FloorCollider.FloorCollidesWith.Prop)
 			{
 				if (transform.parent == Props)
 				{
