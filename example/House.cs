@@ -89,15 +89,19 @@ namespace Example
             reward.myStarMeter = stars;
             persistence.myStarMeter = stars;
 
-            var dolls = Obj("Dolls").Add<PERSIST_DOLLS>();
-            var props = Obj("Props").Add<PERSIST_PROPS>();
-            persistence.PropsParent = props.transform;
+            Dolls = Obj("Dolls").Add<PERSIST_DOLLS>();
+            Props = Obj("Props").Add<PERSIST_PROPS>();
+            persistence.PropsParent = Props.transform;
 
-            Camera(dolls);
+            Camera(persistence);
         }
 
         /// <summary>The main camera with its controllers and the character drawer under it.</summary>
-        static void Camera(PERSIST_DOLLS dolls)
+        /// <summary>The rosters of the last core built, which new dolls and props join.</summary>
+        public static PERSIST_DOLLS Dolls;
+        public static PERSIST_PROPS Props;
+
+        static void Camera(PERSISTENCE persistence)
         {
             var cam = Obj("Main Camera", null, 0, 0, -100, tag: "MainCamera");
             cam.Add<Camera>(c => c.orthographicSize = 7.5f);
@@ -110,16 +114,19 @@ namespace Example
             controller.leftScreenCollider = Obj("LeftEdge", cam.transform, -9.5f, 0, 100, tag: "LeftEdge").Box(1, 15);
             controller.rightScreenCollider = Obj("RightEdge", cam.transform, 9.5f, 0, 100, tag: "RightEdge").Box(1, 15);
 
-            var drawer = Obj("CharacterDrawer", cam.transform, 0, -7.5f, 100, tag: "CharacterDrawer");
-            drawer.Box(20, 3);
+            // The drawer stays at world y 0 while the camera slides down to y -5.2 to show it, so its
+            // tabs, slot and drop trigger sit below the closed view.
+            var drawer = Obj("CharacterDrawer", cam.transform, 0, 0, 100, tag: "CharacterDrawer");
+            drawer.Box(19, 4).offset = new Vector2(0, -11);
             var cd = drawer.Add<Character_Drawer>();
             controller.CharacterDrawer = drawer;
             var tabs = new UI_CharacterDrawer_Tab[4];
             // One slot, shown under every tab field: each tab puts its own doll in it.
-            var slot = Obj("Slot (1)", drawer.transform, -7.5f, 0).Add<UI_CharacterDrawer_Slot>(x => x.slotID = 1);
+            var slot = Obj("Slot (1)", drawer.transform, -7.5f, -10).Add<UI_CharacterDrawer_Slot>(x => x.slotID = 1);
             for (int t = 0; t < 4; t++)
             {
-                var tab = Obj("Tab (" + (t + 1) + ")", drawer.transform, -6 + 4 * t, 1.8f, 0, TapLayer);
+                var tab = Obj("Tab (" + (t + 1) + ")", drawer.transform, -6 + 4 * t, -8.5f, 0, TapLayer);
+                Obj("PE", tab.transform).Add<ParticleSystem>();
                 tabs[t] = tab.Add<UI_CharacterDrawer_Tab>(x =>
                 {
                     x.tabNumber = t + 1; x.isActiveTab = t == 0;
@@ -136,6 +143,9 @@ namespace Example
             cd.TabCollider01 = tabs[0].GetComponent<BoxCollider2D>(); cd.TabCollider02 = tabs[1].GetComponent<BoxCollider2D>();
             cd.TabCollider03 = tabs[2].GetComponent<BoxCollider2D>(); cd.TabCollider04 = tabs[3].GetComponent<BoxCollider2D>();
             Drawer = (tabs, slot);
+            var button = persistence.CDButton.GetComponent<Button>();
+            button.onClick.AddListener(controller.OpenCharacterDrawer);
+            button.onClick.AddListener(cd.ActivateCharacterDrawer);
         }
 
         /// <summary>The drawer of the last core built (its tabs and slots), for dolls to point at.</summary>
@@ -145,7 +155,9 @@ namespace Example
         public static void Room()
         {
             Obj("Background", null, 25, 0, 50, BackgroundLayer).Box(100, 20, false);
-            Floor("Floor01", 0, -5, 40, 1);
+            var view = Obj("CameraCollider", null, 0, 0, 50);
+            view.Add<CameraCollider>(c => c.myBoxCollider = view.Box(19, 15));
+            Floor("Floor01", 0, -7, 40, 1);
             Seat("Chair", 6, -3);
             Bed("Bed", 12, -3, 1);
             var lamp = Obj("Lamp", null, -6, 2, -1, TapLayer);
@@ -156,7 +168,7 @@ namespace Example
             Doll(1, 0, 1, 1, 1);
             Doll(2, 20, 1, 2, 2);
             Doll(3, 24, 1, 2, 3);
-            Prop("Teacup", -3, -4.2f);
+            Prop("Teacup", -3, -6.2f);
         }
 
         public static ENV_FloorCollider Floor(string name, float x, float y, float width, int level, string sortingLayer = null)
@@ -183,7 +195,7 @@ namespace Example
         /// <summary>A doll as the game's scripts expect it, kept by the PERSIST_DOLLS roster.</summary>
         public static Doll_Controller Doll(int id, float x, float y, int level, int tab)
         {
-            var roster = Object.FindObjectOfType<PERSIST_DOLLS>();
+            var roster = Dolls;
             var root = Obj("Doll" + id, roster == null ? null : roster.transform, x, y, -11, DollLayer, "Doll");
             var doll = root.Add<Doll_Controller>(d => { d.dollID = id; d.currentLevel = level; d.OriginalScale = Vector3.one; d.scaleTo = 1.3f; d.dollSavedState = new DollData(); });
             root.Add<Doll_Persistence>(p => { p.lastPosition = new Vector3(x, y, -11); p.lastSortingLayer = "Floor01"; });
@@ -213,7 +225,8 @@ namespace Example
             feet.Add<Doll_Foot>();
             doll.myFeet = feet;
 
-            var body = Obj("Body", root.transform);
+            var body = Obj("Body", root.transform, 0, 0, 0, 0, "DollBody");
+            body.Box(1.2f, 2);
             var bodyRenderer = body.Add<SpriteRenderer>();
             doll.myBody = body.Add<Doll_Body>(b =>
             {
@@ -266,10 +279,11 @@ namespace Example
 
         /// <summary>A prop as the game's scripts expect it: root on layer 17 with Prop_Controller,
         /// BoxCollider2D, Rigidbody2D and AudioSource, a child with the SortingGroup and Prop_Foot,
-        /// kept by the PERSIST_PROPS roster.</summary>
+        /// kept by the PERSIST_PROPS roster; a prop of level 3 belongs to its scene alone, as its
+        /// Start leaves it without the roster.</summary>
         public static Prop_Controller Prop(string name, float x, float y, string tag = "Untagged", int level = 1)
         {
-            var roster = Object.FindObjectOfType<PERSIST_PROPS>();
+            var roster = level == 3 ? null : Props;
             var root = Obj(name, roster == null ? null : roster.transform, x, y, -11, PropLayer, tag);
             root.Box(1, 1);
             var body = root.Add<Rigidbody2D>(r => r.isKinematic = true);

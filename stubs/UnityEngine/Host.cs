@@ -37,7 +37,7 @@ namespace StandIn
         public static void RegisterScene(int buildIndex, Action build) => scenes[buildIndex] = build;
 
         /// <summary>Loads a scene at once (as the first scene of a session) and runs its Starts.</summary>
-        public static void Start(int buildIndex) { Load(buildIndex); RunStarts(); }
+        public static void Start(int buildIndex) { Load(buildIndex); FlushDestroys(); RunStarts(); }
 
         /// <summary>Builds objects with Awake and OnEnable held back until the whole block has run,
         /// as a loaded scene is woken only once all its objects and references are in place.</summary>
@@ -158,13 +158,19 @@ namespace StandIn
         static void EndOfFrame()
         {
             foreach (var d in delayedDestroy.Where(d => d.time <= Time.time).ToList()) { delayedDestroy.Remove(d); destroyQueue.Add(d.obj); }
+            FlushDestroys();
+            // Objects destroyed while the new scene wakes are gone before its first Start.
+            if (pendingScene is int next) { Load(next); FlushDestroys(); }
+        }
+
+        static void FlushDestroys()
+        {
             while (destroyQueue.Count > 0)
             {
                 var batch = destroyQueue.ToList();
                 destroyQueue.Clear();
                 foreach (var o in batch) DestroyNow(o);
             }
-            if (pendingScene is int next) Load(next);
         }
 
         internal static void DestroyNow(Object o)

@@ -131,17 +131,16 @@ namespace UnityEngine
                 body.transform.position += (Vector3)(body.velocity * dt);
             }
 
-            var cols = Colliders();
-            var bounds = cols.ToDictionary(c => c, c => c.bounds);
+            var cols = Colliders().Select(c => (c, bounds: c.bounds, body: c.attachedRigidbody)).ToList();
             var now = new Dictionary<(int, int), (Collider2D a, Collider2D b)>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
-                    Collider2D a = cols[i], b = cols[j];
+                    var (a, ba, ra) = cols[i];
+                    var (b, bb, rb) = cols[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if (ra == null && rb == null || ra != null && ra == rb) continue;
-                    if (bounds[a].Intersects(bounds[b])) now[(a.id, b.id)] = (a, b);
+                    if (ra is null && rb is null || ra is object && ReferenceEquals(ra, rb)) continue;
+                    if (ba.Intersects(bb)) now[(a.id, b.id)] = (a, b);
                 }
             foreach (var gone in touching.Where(p => !now.ContainsKey(p.Key)).ToList()) Notify("OnTriggerExit2D", gone.Value.a, gone.Value.b);
             foreach (var pair in now) Notify(touching.ContainsKey(pair.Key) ? "OnTriggerStay2D" : "OnTriggerEnter2D", pair.Value.a, pair.Value.b);
