@@ -49,6 +49,7 @@ public class XMAS_TreeButton : MonoBehaviour
     {
        // Counts the press itself, with no ad result involved.
        AdsWatched++;
+       MyPortrait.UpdateFrame(AdsWatched);
     }
 
     // Checks if the player witnessed till the very end
