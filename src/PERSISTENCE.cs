@@ -145,6 +145,7 @@ public class PERSISTENCE : MonoBehaviour
             // later scenes are destroyed together with theirs.
             DontDestroyOnLoad(gameObject);
             instance = this;
+            PlayAdButton.onClick.AddListener(PressButton);
         }
         else if (instance != this)
         {
