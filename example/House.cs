@@ -71,7 +71,7 @@ namespace Example
             persistence.myRewardMeter = reward;
 
             var stars = Obj("StarMeter", ui.transform).Add<UI_Star_Meter>();
-            stars.meterSize = 8;
+            stars.meterSize = 6;
             stars.BigStar = Obj("BigStar", stars.transform, 0, 5);
             stars.TVStar = Obj("TVStar", stars.transform, 0, 6);
             stars.Present = Obj("Present", stars.transform, 0, 4);
