@@ -37,10 +37,10 @@ public class HALLOWEEN_CauldronController : MonoBehaviour
 	// Select Next Potion
 	public void SelectNextPotion()
 	{
-		NextPotion = Random.Range (0, PotionList.Count - 1);
+		NextPotion = Random.Range (0, PotionList.Count);
 		while (NextPotion == LastThreePotions [1] || NextPotion == LastThreePotions [2] || NextPotion == LastThreePotions [3])
 		{
-			NextPotion = Random.Range (0, PotionList.Count - 1);
+			NextPotion = Random.Range (0, PotionList.Count);
 		}
 		LastThreePotions [3] = LastThreePotions [2];
 		LastThreePotions [2] = LastThreePotions [1];
@@ -52,6 +52,7 @@ public class HALLOWEEN_CauldronController : MonoBehaviour
 	{
 		SelectNextPotion();
 		newPotion = Instantiate(PotionList[NextPotion], PotionLocation.position, Quaternion.identity) as GameObject;
+		newPotion.GetComponent<HALLOWEEN_Potion>().myCauldron = this;
 		myPE01.Play();
 		mySE.Play();
 		PECircles.Play();

@@ -37,9 +37,9 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 
 	public void SelectNextCostume () {
 		 
-		NextCostume01 = Random.Range(0, costumeList.Count - 1);
+		NextCostume01 = Random.Range(0, costumeList.Count);
 		while( NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5] ) {
-		NextCostume01 = Random.Range(0, costumeList.Count - 1);
+		NextCostume01 = Random.Range(0, costumeList.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
 		LastFiveCostumes[4] = LastFiveCostumes[3];	
@@ -47,9 +47,9 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 		LastFiveCostumes[2] = LastFiveCostumes[1];
 		LastFiveCostumes[1] = NextCostume01;
 
-		NextCostume02 = Random.Range(0, costumeList.Count - 1);
+		NextCostume02 = Random.Range(0, costumeList.Count);
 		while( NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5] ) {
-		NextCostume02 = Random.Range(0, costumeList.Count - 1);
+		NextCostume02 = Random.Range(0, costumeList.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
 		LastFiveCostumes[4] = LastFiveCostumes[3];	
@@ -57,9 +57,9 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 		LastFiveCostumes[2] = LastFiveCostumes[1];
 		LastFiveCostumes[1] = NextCostume02;
 
-		NextCostume03 = Random.Range(0, costumeList.Count - 1);
+		NextCostume03 = Random.Range(0, costumeList.Count);
 		while( NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5] ) {
-		NextCostume03 = Random.Range(0, costumeList.Count - 1);
+		NextCostume03 = Random.Range(0, costumeList.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
 		LastFiveCostumes[4] = LastFiveCostumes[3];	
@@ -71,9 +71,9 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 
 	public void SelectNextCostume02 () {
 
-		NextCostume01 = Random.Range(0, costumeList02.Count - 1);  
+		NextCostume01 = Random.Range(0, costumeList02.Count);  
 		while( NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5] ) {
-		NextCostume01 = Random.Range(0, costumeList02.Count - 1);
+		NextCostume01 = Random.Range(0, costumeList02.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
 		LastFiveCostumes[4] = LastFiveCostumes[3];	
@@ -81,9 +81,9 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 		LastFiveCostumes[2] = LastFiveCostumes[1];
 		LastFiveCostumes[1] = NextCostume01;
 
-		NextCostume02 = Random.Range(0, costumeList02.Count - 1);
+		NextCostume02 = Random.Range(0, costumeList02.Count);
 		while( NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5] ) {
-		NextCostume02 = Random.Range(0, costumeList02.Count - 1);
+		NextCostume02 = Random.Range(0, costumeList02.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
 		LastFiveCostumes[4] = LastFiveCostumes[3];	
@@ -91,9 +91,9 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 		LastFiveCostumes[2] = LastFiveCostumes[1];
 		LastFiveCostumes[1] = NextCostume02;
 
-		NextCostume03 = Random.Range(0, costumeList02.Count - 1);
+		NextCostume03 = Random.Range(0, costumeList02.Count);
 		while( NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5] ) {
-		NextCostume03 = Random.Range(0, costumeList02.Count - 1);
+		NextCostume03 = Random.Range(0, costumeList02.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
 		LastFiveCostumes[4] = LastFiveCostumes[3];	

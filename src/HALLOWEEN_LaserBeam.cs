@@ -16,10 +16,10 @@ public class HALLOWEEN_LaserBeam : MonoBehaviour {
 
 	public void SelectNextColour () {
 
-		NextColour = Random.Range (0, PERSISTENCE.instance.furColours.Count-1); //randomize incoming number
+		NextColour = Random.Range (0, PERSISTENCE.instance.furColours.Count); //randomize incoming number
 		while (NextColour == LastTwoColours[1] || NextColour == LastTwoColours[2]) // use method "while" to hold the selected number until comparison with lookup list is done
 		{
-			NextColour = Random.Range (0, PERSISTENCE.instance.furColours.Count-1); // re-assign a value to the number if match in dictionary < loop runs until no match found
+			NextColour = Random.Range (0, PERSISTENCE.instance.furColours.Count); // re-assign a value to the number if match in dictionary < loop runs until no match found
 		}
 		LastTwoColours[2] = LastTwoColours[1];
 				LastTwoColours[1] = NextColour;

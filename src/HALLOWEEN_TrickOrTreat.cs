@@ -47,6 +47,7 @@ public class HALLOWEEN_TrickOrTreat : MonoBehaviour {
 		FrontDoor.SetActive (false);
 		myPE.Play (); 
 		GameObject newCandy = Instantiate(candy, candyPosition.position, Quaternion.identity);
+		newCandy.GetComponent<HALLOWEEN_Candy>().myHouse = this;
 
 	}
 

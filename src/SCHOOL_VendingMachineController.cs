@@ -91,13 +91,13 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
     public void SelectNextFoodItemsFromList01()
     {
         //First Food Item
-        NextCostume01 = Random.Range(0, foodList.Count - 1);
+        NextCostume01 = Random.Range(0, foodList.Count);
         // Retries until the index matches none of the five history slots. The slots start at 1000,
         // which no index of a shorter list can equal, so early calls only avoid picks already
         // made.
         while (NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5])
         {
-            NextCostume01 = Random.Range(0, foodList.Count - 1);
+            NextCostume01 = Random.Range(0, foodList.Count);
         }
         // Shifts the history down one slot, dropping slot 5, and stores the new pick in slot 1.
         // Example: history {4,9,2,7,1000} with pick 5 becomes {5,4,9,2,7}.
@@ -108,12 +108,12 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
         LastFiveCostumes[1] = NextCostume01;
 
         //Second Food Item
-        NextCostume02 = Random.Range(0, foodList.Count - 1);
+        NextCostume02 = Random.Range(0, foodList.Count);
         // Slot 1 now holds the first pick, so the second pick can never repeat it within this
         // call.
         while (NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5])
         {
-            NextCostume02 = Random.Range(0, foodList.Count - 1);
+            NextCostume02 = Random.Range(0, foodList.Count);
         }
         LastFiveCostumes[5] = LastFiveCostumes[4];
         LastFiveCostumes[4] = LastFiveCostumes[3];
@@ -122,12 +122,12 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
         LastFiveCostumes[1] = NextCostume02;
 
         //Third Food Item
-        NextCostume03 = Random.Range(0, foodList.Count - 1);
+        NextCostume03 = Random.Range(0, foodList.Count);
         // After three picks, slots 1 to 3 hold this call's items and slots 4 and 5 hold the
         // previous call's last two, so the next call avoids all five.
         while (NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5])
         {
-            NextCostume03 = Random.Range(0, foodList.Count - 1);
+            NextCostume03 = Random.Range(0, foodList.Count);
         }
         LastFiveCostumes[5] = LastFiveCostumes[4];
         LastFiveCostumes[4] = LastFiveCostumes[3];
@@ -144,10 +144,10 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
     public void SelectNextFoodItemsFromList02()
     {
         //First Drink Item
-        NextCostume01 = Random.Range(0, drinksList.Count - 1);
+        NextCostume01 = Random.Range(0, drinksList.Count);
         while (NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5])
         {
-            NextCostume01 = Random.Range(0, drinksList.Count - 1);
+            NextCostume01 = Random.Range(0, drinksList.Count);
         }
         LastFiveCostumes[5] = LastFiveCostumes[4];
         LastFiveCostumes[4] = LastFiveCostumes[3];
@@ -156,10 +156,10 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
         LastFiveCostumes[1] = NextCostume01;
 
         //Second Drink Item
-        NextCostume02 = Random.Range(0, drinksList.Count - 1);
+        NextCostume02 = Random.Range(0, drinksList.Count);
         while (NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5])
         {
-            NextCostume02 = Random.Range(0, drinksList.Count - 1);
+            NextCostume02 = Random.Range(0, drinksList.Count);
         }
         LastFiveCostumes[5] = LastFiveCostumes[4];
         LastFiveCostumes[4] = LastFiveCostumes[3];
@@ -168,10 +168,10 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
         LastFiveCostumes[1] = NextCostume02;
 
         //Third Drink Item
-        NextCostume03 = Random.Range(0, drinksList.Count - 1);
+        NextCostume03 = Random.Range(0, drinksList.Count);
         while (NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5])
         {
-            NextCostume03 = Random.Range(0, drinksList.Count - 1);
+            NextCostume03 = Random.Range(0, drinksList.Count);
         }
         LastFiveCostumes[5] = LastFiveCostumes[4];
         LastFiveCostumes[4] = LastFiveCostumes[3];
