@@ -86,6 +86,7 @@ namespace Example
             stars.myAnimator = stars.gameObject.Add<Animator>();
             stars.myAudioSource = stars.gameObject.Add<AudioSource>();
             stars.canvasTransform = ui.transform;
+            stars.inGameStar = Host.Prefab("InGameStar");
             reward.myStarMeter = stars;
             persistence.myStarMeter = stars;
 

@@ -20,7 +20,6 @@ namespace Game.Tests
             {
                 House.Core();
                 var persistence = Object.FindObjectOfType<PERSISTENCE>();
-                persistence.myStarMeter.inGameStar = Host.Prefab("InGameStar");
                 persistence.crumpledOutfitSprite = Art("crumpled");
                 // The drawer's tabs expect a doll each; these three stand off to the right.
                 for (int id = 1; id <= 3; id++) House.Doll(id, 27 + 3 * id, 1, 1, id);

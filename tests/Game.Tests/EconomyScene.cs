@@ -40,7 +40,6 @@ namespace Game.Tests
             var stars = core.myStarMeter;
             var reward = core.myRewardMeter;
             var canvas = stars.transform.parent;
-            stars.inGameStar = Host.Prefab("FlyingStar");
             var slots = new[] { stars.Star01, stars.Star02, stars.Star03, stars.Star04, stars.Star05, stars.Star06, stars.Star07, stars.Star08 };
             for (int i = 0; i < slots.Length; i++) slots[i].SetActive(i < MeterCountAtStart);
             stars.meterCount = MeterCountAtStart;

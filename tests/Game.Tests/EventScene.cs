@@ -20,23 +20,16 @@ namespace Game.Tests
 {
     static class EventScene
     {
-        /// <summary>Scenes 1 and 2: the core (its star meter given the star prefab it lacks), a
-        /// background, a floor, three dolls and the content.</summary>
+        /// <summary>Scenes 1 and 2: the core, a background, a floor, three dolls and the content.</summary>
         public static void Register(Action content)
         {
             foreach (var index in new[] { 1, 2 })
                 Host.RegisterScene(index, () =>
                 {
                     House.Core();
-                    foreach (var meter in Object.FindObjectsOfType<UI_Star_Meter>()) meter.inGameStar = Host.Prefab("InGameStar");
                     Obj("Background", null, 0, 0, 50, House.BackgroundLayer).Box(100, 20, false);
                     House.Floor("Floor", 0, -5, 40, 1);
-                    var survivor = PERSIST_DOLLS.instance;
-                    var dolls = new[] { House.Doll(1, 9, -3, 1, 1), House.Doll(2, 20, 1, 2, 2), House.Doll(3, 24, 1, 2, 3) };
-                    // House.Doll hands a later load's dolls to the surviving roster; as in a scene
-                    // file they belong to this load's roster copy, which goes with them.
-                    if (survivor != null)
-                        foreach (var doll in dolls) { survivor.allDolls.Remove(doll.gameObject); doll.transform.SetParent(Object.FindObjectsOfType<PERSIST_DOLLS>().Last().transform); }
+                    House.Doll(1, 9, -3, 1, 1); House.Doll(2, 20, 1, 2, 2); House.Doll(3, 24, 1, 2, 3);
                     content();
                 });
         }
