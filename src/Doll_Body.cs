@@ -169,6 +169,7 @@ public class Doll_Body : MonoBehaviour
 
         isShowingFur = PERSISTENCE.instance.showingFurBehindCostumes[toCostumeIndex];
         isWearingCape = PERSISTENCE.instance.wearingCapeWithCostume[toCostumeIndex];
+        isWearingCostume = true;
 
         if(isWearingCape == true)
         {

@@ -1,8 +1,9 @@
 /*
  * Sits on the "Container" trigger of a carry prop and holds the props dropped on it. AddProp
- * freezes the prop's physics, parents it to the container so it travels with it and sets its
- * inContainer flag; RemoveProp clears the flag and forgets the prop. A prop that is itself a
- * container is never taken in.
+ * freezes the prop's physics, parents it to the container so it travels with it, one unit in
+ * front of it so a touch there finds the prop before the container, and sets its inContainer
+ * flag; RemoveProp clears the flag and forgets the prop. A prop that is itself a container is
+ * never taken in.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,6 +19,7 @@ public class Prop_Container : MonoBehaviour
             GObeingAdded.GetComponent<Rigidbody2D>().isKinematic = true;
             GObeingAdded.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             GObeingAdded.transform.parent = transform;
+            GObeingAdded.transform.localPosition = new Vector3(GObeingAdded.transform.localPosition.x, GObeingAdded.transform.localPosition.y, -1f);
             GObeingAdded.GetComponent<Prop_Controller>().inContainer = true;
             propsInContainer.Add(GObeingAdded);
         }
