@@ -231,13 +231,16 @@ namespace Example
             var bodyRenderer = body.Add<SpriteRenderer>();
             doll.myBody = body.Add<Doll_Body>(b =>
             {
-                b.mySpriteRenderer = bodyRenderer; b.myBodySpriteRenderer = bodyRenderer; b.myDollController = doll;
+                b.mySpriteRenderer = bodyRenderer; b.myBodySpriteRenderer = Obj("Fur", body.transform).Add<SpriteRenderer>(); b.myDollController = doll;
                 b.bodyFurStanding = Art("furStanding"); b.bodyFurSitting = Art("furSitting");
                 b.myParticleSystem = body.Add<ParticleSystem>(); b.myAudioSource = body.Add<AudioSource>();
                 b.myCapeSpriteRenderer = Obj("Cape", body.transform).Add<SpriteRenderer>();
             });
-            doll.myLeftArm = Arm(root, doll, Doll_Arm.side.left, -0.7f);
-            doll.myRightArm = Arm(root, doll, Doll_Arm.side.right, 0.7f);
+            // The paws (layer 15) sit under a holder with a SortingGroup, which a held prop joins.
+            var arms = Obj("Arms", root.transform);
+            arms.Add<SortingGroup>();
+            doll.myLeftArm = Arm(arms, doll, Doll_Arm.side.left, -0.7f);
+            doll.myRightArm = Arm(arms, doll, Doll_Arm.side.right, 0.7f);
             doll.myBody.myLeftArm = doll.myLeftArm;
             doll.myBody.myRightArm = doll.myRightArm;
 
@@ -263,9 +266,9 @@ namespace Example
             return doll;
         }
 
-        static GameObject Arm(GameObject root, Doll_Controller doll, Doll_Arm.side side, float x)
+        static GameObject Arm(GameObject holder, Doll_Controller doll, Doll_Arm.side side, float x)
         {
-            var arm = Obj(side + "Arm", root.transform, x, 0.2f, 0, 0, "DollArm");
+            var arm = Obj(side + "Arm", holder.transform, x, 0.2f, 0, 15, "DollArm");
             arm.Box(0.5f, 1.2f);
             var sleeve = Obj("Sleeve", arm.transform);
             var a = arm.Add<Doll_Arm>(d =>

@@ -30,7 +30,7 @@ namespace Game.Tests
         {
             House.Core();
             House.Floor("Floor0" + level, 0, -5, 40, level);
-            Doll1 = Doll(dollX, 1);
+            Doll1 = House.Doll(1, dollX, 1, 1, 1);
             House.Doll(2, 34, 1, 2, 2);
             House.Doll(3, 38, 1, 2, 3);
         }
@@ -72,25 +72,6 @@ namespace Game.Tests
             foot.Box(0.6f, 0.2f);
             foot.Add<Prop_Foot>();
             return root.Add<Prop_Controller>(p => { p.propIsOnLevel = level; p.mySpriteRenderer = renderer; p.scaleFrom = 1; p.scaleTo = 1.2f; p.floorOffset = 0.5f; p.propSavedState = new PropData(); p.myRigidbody2D = body; });
-        }
-
-        /// <summary>A doll as the game's scripts expect it: its paws on layer 15 under a holder with
-        /// a SortingGroup, and its body a "DollBody" trigger.</summary>
-        static Doll_Controller Doll(float x, float y)
-        {
-            var doll = House.Doll(1, x, y, 1, 1);
-            var holder = Obj("Arms", doll.transform);
-            holder.Add<SortingGroup>();
-            foreach (var arm in new[] { doll.myLeftArm, doll.myRightArm })
-            {
-                arm.layer = 15;
-                arm.transform.SetParent(holder.transform, false);
-            }
-            var body = doll.myBody.gameObject;
-            body.tag = "DollBody";
-            body.Box(1.2f, 1.6f);
-            doll.myBody.myBodySpriteRenderer = Obj("Fur", body.transform).Add<SpriteRenderer>();
-            return doll;
         }
 
         /// <summary>The downstairs-left toilet roll holder (on layer 2, so a touch there finds its sheet)
