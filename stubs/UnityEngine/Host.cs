@@ -51,15 +51,8 @@ namespace StandIn
         /// <summary>A template that Instantiate can copy: outside every scene, never woken, kept across loads.</summary>
         public static GameObject Prefab(string name) { var go = new GameObject(name); go.isAsset = true; return go; }
 
-        /// <summary>A new object already placed under a parent, with its local position.</summary>
-        public static GameObject Child(GameObject parent, string name, float x = 0, float y = 0)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            go.transform.localPosition = new Vector3(x, y, 0);
-            return go;
-        }
-
+        /// <summary>One frame: Starts, FixedUpdate and a physics step, mouse messages, Update, Invoke
+        /// timers, coroutines, LateUpdate, then end-of-frame destruction and scene loads.</summary>
         public static void Frame()
         {
             Time.frameCount++;
