@@ -155,7 +155,8 @@ namespace Example
         public static void Room()
         {
             Obj("Background", null, 25, 0, 50, BackgroundLayer).Box(100, 20, false);
-            var view = Obj("CameraCollider", null, 0, 0, 50);
+            // The view's bounds sit on layer 2 (Ignore Raycast), so touches reach the background behind.
+            var view = Obj("CameraCollider", null, 0, 0, 50, 2);
             view.Add<CameraCollider>(c => c.myBoxCollider = view.Box(19, 15));
             Floor("Floor01", 0, -7, 40, 1);
             Seat("Chair", 6, -3);
