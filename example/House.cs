@@ -97,7 +97,8 @@ namespace Example
             Camera(persistence);
         }
 
-        /// <summary>The main camera with its controllers and the character drawer under it.</summary>
+        /// <summary>The main camera with its controller and the character drawer under it, and the
+        /// scene's UIManager (Input_Controller).</summary>
         /// <summary>The rosters of the last core built, which new dolls and props join.</summary>
         public static PERSIST_DOLLS Dolls;
         public static PERSIST_PROPS Props;
@@ -107,9 +108,9 @@ namespace Example
             var cam = Obj("Main Camera", null, 0, 0, -100, tag: "MainCamera");
             cam.Add<Camera>(c => c.orthographicSize = 7.5f);
             var controller = cam.Add<Camera_Controller>();
-            var input = cam.Add<Input_Controller>(i => { i.xScreenMin = -14; i.xScreenMax = 64; i.yScreenMin = -6.5f; i.yScreenMax = 6.5f; i.LeftEdgeBoundary4x3 = -15.4f; i.RightEdgeBoundary4x3 = 66.6f; });
             controller.myAudioSource = cam.Add<AudioSource>();
-            controller.UIManager = input;
+            // Each scene brings its own UIManager, which hands itself to the kept camera on Awake.
+            Obj("UIManager").Add<Input_Controller>(i => { i.xScreenMin = -14; i.xScreenMax = 64; i.yScreenMin = -6.5f; i.yScreenMax = 6.5f; i.LeftEdgeBoundary4x3 = -15.4f; i.RightEdgeBoundary4x3 = 66.6f; });
             controller.LeftEdgeBoundaryScene1 = -15.4f; controller.RightEdgeBoundaryScene1 = 66.6f;
             controller.SchoolDownstairsPosition = new Vector3(0, 0, -100);
             controller.leftScreenCollider = Obj("LeftEdge", cam.transform, -9.5f, 0, 100, tag: "LeftEdge").Box(1, 15);
