@@ -291,18 +291,25 @@ namespace Example
         {
             var roster = level == 3 ? null : Props;
             var root = Obj(name, roster == null ? null : roster.transform, x, y, -11, PropLayer, tag);
+            var prop = Dress(root, level);
+            if (roster != null) { roster.allProps.Add(root); prop.Props = roster.transform; }
+            return prop;
+        }
+
+        /// <summary>The parts of a prop on an existing object (a scene object or a template).</summary>
+        public static Prop_Controller Dress(GameObject root, int level = 1)
+        {
+            root.layer = PropLayer;
             root.Box(1, 1);
             var body = root.Add<Rigidbody2D>(r => r.isKinematic = true);
             root.Add<AudioSource>();
             var art = Obj("Art", root.transform);
             art.Add<SortingGroup>();
-            var renderer = art.Add<SpriteRenderer>(r => r.sprite = Art(name));
+            var renderer = art.Add<SpriteRenderer>(r => r.sprite = Art(root.name));
             var foot = Obj("Foot", art.transform, 0, -0.5f);
             foot.Box(0.6f, 0.2f);
             foot.Add<Prop_Foot>();
-            var prop = root.Add<Prop_Controller>(p => { p.propIsOnLevel = level; p.mySpriteRenderer = renderer; p.scaleFrom = 1; p.scaleTo = 1.2f; p.propSavedState = new PropData(); p.myRigidbody2D = body; });
-            if (roster != null) { roster.allProps.Add(root); prop.Props = roster.transform; }
-            return prop;
+            return root.Add<Prop_Controller>(p => { p.propIsOnLevel = level; p.mySpriteRenderer = renderer; p.scaleFrom = 1; p.scaleTo = 1.2f; p.propSavedState = new PropData(); p.myRigidbody2D = body; });
         }
 
         static List<Sprite> Sprites(string name, int count)

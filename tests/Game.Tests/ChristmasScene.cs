@@ -31,17 +31,10 @@ namespace Game.Tests
         /// <summary>The parts of a prop, as House.Prop gives them, on an existing object.</summary>
         public static Prop_Controller MakeProp(GameObject root, string tag = "Untagged", Action<Prop_Controller> init = null)
         {
-            root.layer = House.PropLayer; root.tag = tag;
-            root.Box(1, 1);
-            var body = root.Add<Rigidbody2D>(r => r.isKinematic = true);
-            root.Add<AudioSource>();
-            var art = Obj("Art", root.transform);
-            art.Add<SortingGroup>();
-            var renderer = art.Add<SpriteRenderer>(r => r.sprite = Art(root.name));
-            var foot = Obj("Foot", art.transform, 0, -0.5f);
-            foot.Box(0.6f, 0.2f);
-            foot.Add<Prop_Foot>();
-            return root.Add<Prop_Controller>(p => { p.propIsOnLevel = 1; p.mySpriteRenderer = renderer; p.scaleFrom = 1; p.scaleTo = 1.2f; p.propSavedState = new PropData(); p.myRigidbody2D = body; init?.Invoke(p); });
+            root.tag = tag;
+            var prop = House.Dress(root);
+            init?.Invoke(prop);
+            return prop;
         }
 
         public static Button ButtonOn(GameObject go, Action onClick)

@@ -198,20 +198,7 @@ namespace Game.Tests
         public static Prop_Controller PropPrefab(string name) => Prop(Host.Prefab(name));
 
         /// <summary>A prop as House.Prop builds one, on the given root, kept by no roster.</summary>
-        static Prop_Controller Prop(GameObject root)
-        {
-            root.layer = House.PropLayer;
-            root.Box(1, 1);
-            var body = root.Add<Rigidbody2D>(r => r.isKinematic = true);
-            root.Add<AudioSource>();
-            var art = Obj("Art", root.transform);
-            art.Add<SortingGroup>();
-            var renderer = art.Add<SpriteRenderer>(r => r.sprite = Art(root.name));
-            var foot = Obj("Foot", art.transform, 0, -0.5f);
-            foot.Box(0.6f, 0.2f);
-            foot.Add<Prop_Foot>();
-            return root.Add<Prop_Controller>(p => { p.propIsOnLevel = 1; p.mySpriteRenderer = renderer; p.scaleFrom = 1; p.scaleTo = 1.2f; p.myRigidbody2D = body; });
-        }
+        static Prop_Controller Prop(GameObject root) => House.Dress(root);
 
         static T Make<T>(string name, Action<T> init = null, float x = 0, float y = 0, int layer = 0) where T : Component =>
             With(Obj(name, null, x, y, 0, layer), init);

@@ -38,10 +38,8 @@ namespace Game.Tests
         /// <summary>A prop in the scene, kept by the PERSIST_PROPS roster, standing on what is under its foot.</summary>
         public static Prop_Controller Prop(string name, float x, float y, string tag = "Untagged", int level = 1)
         {
-            var roster = UnityEngine.Object.FindObjectOfType<PERSIST_PROPS>();
-            var prop = Dress(Obj(name, roster.transform, x, y, -11, House.PropLayer, tag), level);
-            roster.allProps.Add(prop.gameObject);
-            prop.Props = roster.transform;
+            var prop = House.Prop(name, x, y, tag, level);
+            prop.floorOffset = 0.5f;
             return prop;
         }
 
@@ -62,16 +60,9 @@ namespace Game.Tests
         // "Art" with the SortingGroup and sprite, and the foot under it.
         static Prop_Controller Dress(GameObject root, int level)
         {
-            root.Box(1, 1);
-            var body = root.Add<Rigidbody2D>(r => r.isKinematic = true);
-            root.Add<AudioSource>();
-            var art = Obj("Art", root.transform);
-            art.Add<SortingGroup>();
-            var renderer = art.Add<SpriteRenderer>(r => r.sprite = Art(root.name));
-            var foot = Obj("Foot", art.transform, 0, -0.5f);
-            foot.Box(0.6f, 0.2f);
-            foot.Add<Prop_Foot>();
-            return root.Add<Prop_Controller>(p => { p.propIsOnLevel = level; p.mySpriteRenderer = renderer; p.scaleFrom = 1; p.scaleTo = 1.2f; p.floorOffset = 0.5f; p.propSavedState = new PropData(); p.myRigidbody2D = body; });
+            var prop = House.Dress(root, level);
+            prop.floorOffset = 0.5f;
+            return prop;
         }
 
         /// <summary>The downstairs-left toilet roll holder (on layer 2, so a touch there finds its sheet)
