@@ -150,7 +150,7 @@ namespace Example
             button.onClick.AddListener(cd.ActivateCharacterDrawer);
         }
 
-        /// <summary>The drawer of the last core built (its tabs and slots), for dolls to point at.</summary>
+        /// <summary>The drawer of the last core built (its tabs and its one slot), for dolls to point at.</summary>
         public static (UI_CharacterDrawer_Tab[] tabs, UI_CharacterDrawer_Slot slot) Drawer;
 
         /// <summary>The room of scene 1: background, a floor, a chair, a bed, a lamp, three dolls and a prop.</summary>
@@ -174,7 +174,7 @@ namespace Example
             Prop("Teacup", -3, -6.2f);
         }
 
-        public static ENV_FloorCollider Floor(string name, float x, float y, float width, int level, string sortingLayer = null)
+        public static ENV_FloorCollider Floor(string name, float x, float y, float width, int level)
         {
             var floor = Obj(name, null, x, y, 0, FloorLayer);
             floor.Box(width, 0.5f);

@@ -35,7 +35,6 @@ namespace Example
             Host.Tap(lamp.transform.position);
             Console.WriteLine($"Lamp tapped: on={lamp.lampOn}");
 
-            Object.FindObjectOfType<UI_Map>();
             SceneManager.LoadScene(1);
             Host.Frames(5);
             Console.WriteLine($"Scene 1 loaded again: one PERSISTENCE ({Object.FindObjectsOfType<PERSISTENCE>().Length}), kept={PERSISTENCE.instance == manager}, one camera ({Object.FindObjectsOfType<Camera_Controller>().Length}), doll back at {doll.transform.position} on {doll.mySortingGroup.sortingLayerName}");

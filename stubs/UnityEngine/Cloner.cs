@@ -44,7 +44,7 @@ namespace StandIn
             var go = new GameObject(source.name, source.transform.GetType());
             go.tag = source.tag;
             go.layer = source.layer;
-            typeof(GameObject).GetField("active", Fields).SetValue(go, source.activeSelf);
+            go.active = source.activeSelf;
             map[source] = go;
             map[source.transform] = go.transform;
             foreach (var c in source.components.Skip(1).Where(c => !c.destroyed))

@@ -45,7 +45,7 @@ namespace StandIn
         {
             deferred++;
             try { build(); } finally { deferred--; }
-            if (deferred == 0) foreach (var go in LiveObjects().ToList()) SyncTree(go, false);
+            if (deferred == 0) foreach (var go in LiveObjects()) SyncTree(go, false);
         }
 
         /// <summary>A template that Instantiate can copy: outside every scene, never woken, kept across loads.</summary>
@@ -123,7 +123,7 @@ namespace StandIn
         internal static void Load(int index)
         {
             pendingScene = null;
-            foreach (var go in LiveObjects().Where(g => g.transform.parent == null && !g.keep).ToList()) DestroyNow(go);
+            foreach (var go in LiveObjects().Where(g => g.transform.parent == null && !g.keep)) DestroyNow(go);
             if (!scenes.TryGetValue(index, out var build)) throw new ArgumentException($"scene {index} is not registered");
             activeScene = new Scene(index);
             Build(build);
@@ -171,9 +171,7 @@ namespace StandIn
             if (o.destroyed) return;
             if (o is Component c && !(o is Transform))
             {
-                if (c is Behaviour b && b.live) { b.live = false; Send(b, "OnDisable"); }
-                if (c is Behaviour b2 && b2.awoken) Send(b2, "OnDestroy");
-                if (c is MonoBehaviour m) m.StopAllCoroutines();
+                Retire(new[] { c });
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
                 return;
@@ -182,21 +180,26 @@ namespace StandIn
             var tree = new List<GameObject>();
             void Walk(GameObject g) { tree.Add(g); foreach (Transform t in g.transform) Walk(t.gameObject); }
             Walk(root);
-            foreach (var g in tree)
-                foreach (var b in g.components.OfType<Behaviour>().ToList())
-                    if (b.live) { b.live = false; Send(b, "OnDisable"); }
-            foreach (var g in tree)
-                foreach (var b in g.components.OfType<Behaviour>().ToList())
-                {
-                    if (b.awoken) Send(b, "OnDestroy");
-                    if (b is MonoBehaviour m) m.StopAllCoroutines();
-                }
+            Retire(tree.SelectMany(g => g.components));
             root.transform.parentTransform?.children.Remove(root.transform);
             foreach (var g in tree)
             {
                 g.destroyed = true;
                 foreach (var comp in g.components) comp.destroyed = true;
                 allObjects.Remove(g);
+            }
+        }
+
+        // OnDisable to every live behaviour first, then OnDestroy to the woken ones; their coroutines end.
+        static void Retire(IEnumerable<Component> components)
+        {
+            var behaviours = components.OfType<Behaviour>().ToList();
+            foreach (var b in behaviours)
+                if (b.live) { b.live = false; Send(b, "OnDisable"); }
+            foreach (var b in behaviours)
+            {
+                if (b.awoken) Send(b, "OnDestroy");
+                if (b is MonoBehaviour m) m.StopAllCoroutines();
             }
         }
 

@@ -61,7 +61,7 @@ namespace UnityEngine
         [NonSerialized] internal bool keep, isAsset;
         public string tag = "Untagged";
         public int layer;
-        bool active = true;
+        internal bool active = true;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
@@ -174,7 +174,7 @@ namespace UnityEngine
                 if (destroyed) return;
                 active = gameObject.activeInHierarchy;
             }
-            bool should = active && isEnabled && awoken && !destroyed;
+            bool should = active && isEnabled;
             if (should && !live)
             {
                 live = true;

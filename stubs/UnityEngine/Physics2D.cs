@@ -139,7 +139,7 @@ namespace UnityEngine
                     var (a, ba, ra) = cols[i];
                     var (b, bb, rb) = cols[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    if (ra is null && rb is null || ra is object && ReferenceEquals(ra, rb)) continue;
+                    if (ReferenceEquals(ra, rb)) continue; // no body, or one body for both
                     if (ba.Intersects(bb)) now[(a.id, b.id)] = (a, b);
                 }
             foreach (var gone in touching.Where(p => !now.ContainsKey(p.Key)).ToList()) Notify("OnTriggerExit2D", gone.Value.a, gone.Value.b);
