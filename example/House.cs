@@ -89,12 +89,36 @@ namespace Example
             stars.inGameStar = Host.Prefab("InGameStar");
             reward.myStarMeter = stars;
             persistence.myStarMeter = stars;
+            stars.freeStarManager = FreeStars();
 
             Dolls = Obj("Dolls").Add<PERSIST_DOLLS>();
             Props = Obj("Props").Add<PERSIST_PROPS>();
             persistence.PropsParent = Props.transform;
 
             Camera(persistence);
+        }
+
+        /// <summary>The kept free-star manager with its seven free stars, tapped to fly into the star meter.</summary>
+        static ECON_FreeStar_Manager FreeStars()
+        {
+            var manager = Obj("FreeStars").Add<ECON_FreeStar_Manager>(m => { m.FreeStarFrequency = "Medium"; m.FreeStarInterval = 5; });
+            var free = new ECON_StarGameObject[7];
+            for (int i = 0; i < 7; i++)
+            {
+                var go = Obj("Star_0" + (i + 1), manager.transform, -6 + 2 * i, 3, -5, TapLayer);
+                go.transform.localScale = Vector3.zero;
+                go.Add<SpriteRenderer>(r => r.enabled = false);
+                var collider = go.Box(1, 1);
+                free[i] = go.Add<ECON_StarGameObject>(s =>
+                {
+                    s.myFreeStarManager = manager; s.myCollider = collider; s.FirstFloorPosition = go.transform.position;
+                    s.mySE = go.Add<AudioSource>(); s.myPE = go.Add<ParticleSystem>();
+                });
+                go.Add<Tap_Controller>(t => t.triggerStarCollection = true);
+            }
+            manager.Star01 = free[0]; manager.Star02 = free[1]; manager.Star03 = free[2]; manager.Star04 = free[3];
+            manager.Star05 = free[4]; manager.Star06 = free[5]; manager.Star07 = free[6];
+            return manager;
         }
 
         /// <summary>The main camera with its controller and the character drawer under it, and the

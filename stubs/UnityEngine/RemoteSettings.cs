@@ -1,6 +1,7 @@
 // Stand-in for the remote-settings service: the values come from remote-settings.json, shipped
-// beside this assembly, instead of a server. They are read in the first frame of a session, and
-// Updated is raised then. Not the service: written from what src/ calls.
+// beside this assembly, instead of a server. As the values fetched last time, they are readable from
+// the session's start; Updated is raised in the first frame, as the new ones arrive.
+// Not the service: written from what src/ calls.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,17 +14,26 @@ namespace UnityEngine
         public delegate void UpdatedEventHandler();
         public static event UpdatedEventHandler Updated;
         static Dictionary<string, bool> values;
+        static bool fetched;
 
-        public static bool GetBool(string key) => values != null && values.TryGetValue(key, out var v) && v;
+        public static bool GetBool(string key) => Values.TryGetValue(key, out var v) && v;
+
+        static Dictionary<string, bool> Values
+        {
+            get
+            {
+                var path = Path.Combine(AppContext.BaseDirectory, "remote-settings.json");
+                return values ??= File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, bool>>(File.ReadAllText(path)) : new Dictionary<string, bool>();
+            }
+        }
 
         internal static void Fetch()
         {
-            if (values != null) return;
-            var path = Path.Combine(AppContext.BaseDirectory, "remote-settings.json");
-            values = File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, bool>>(File.ReadAllText(path)) : new Dictionary<string, bool>();
+            if (fetched) return;
+            fetched = true;
             Updated?.Invoke();
         }
 
-        internal static void Reset() { values = null; Updated = null; }
+        internal static void Reset() { values = null; fetched = false; Updated = null; }
     }
 }

@@ -1,5 +1,5 @@
 // Builders for the economy tests: the start's scenes with the parts of the star economy that a scene
-// file would hold (free stars, a TV with rewarded ads, the front door, the island with its boat, the
+// file would hold (a TV with rewarded ads, the front door, the island with its boat, the
 // map's promotion buttons and event icons), wired as the inspector would wire them.
 using System.Linq;
 using Example;
@@ -33,7 +33,7 @@ namespace Game.Tests
             return button;
         }
 
-        /// <summary>The star meter's and reward meter's inspector wiring, the island button and the free stars.</summary>
+        /// <summary>The star meter's and reward meter's inspector wiring, the island button.</summary>
         static void Economy()
         {
             var core = Object.FindObjectsOfType<PERSISTENCE>().Last();
@@ -52,25 +52,6 @@ namespace Game.Tests
             var panel = core.FullScreenPanel;
             Button("CloseButton", panel.transform, () => panel.SetActive(false));
             Button("CollectStar", core.Screen02.transform, stars.AddStarToMeterFromTV);
-
-            var manager = Obj("FreeStars").Add<ECON_FreeStar_Manager>(m => { m.FreeStarFrequency = "Medium"; m.FreeStarInterval = 5; });
-            var free = new ECON_StarGameObject[7];
-            for (int i = 0; i < 7; i++)
-            {
-                var go = Obj("Star_0" + (i + 1), manager.transform, -6 + 2 * i, 3, -5, House.TapLayer);
-                go.transform.localScale = Vector3.zero;
-                go.Add<SpriteRenderer>(r => r.enabled = false);
-                var collider = go.Box(1, 1);
-                free[i] = go.Add<ECON_StarGameObject>(s =>
-                {
-                    s.myFreeStarManager = manager; s.myCollider = collider; s.FirstFloorPosition = go.transform.position;
-                    s.mySE = go.Add<AudioSource>(); s.myPE = go.Add<ParticleSystem>();
-                });
-                go.Add<Tap_Controller>(t => t.triggerStarCollection = true);
-            }
-            manager.Star01 = free[0]; manager.Star02 = free[1]; manager.Star03 = free[2]; manager.Star04 = free[3];
-            manager.Star05 = free[4]; manager.Star06 = free[5]; manager.Star07 = free[6];
-            stars.freeStarManager = manager;
         }
 
         /// <summary>The TV prop of the house, dark until an ad is ready.</summary>

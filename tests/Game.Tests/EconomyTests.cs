@@ -270,21 +270,16 @@ namespace Game.Tests
         [Fact]
         public void EventIconsFollowTheRemoteSettingsAndTheVersionIsSent()
         {
+            // The icons read the settings when the session's first map starts.
             Host.Start(0);
-            Host.Frame();
-            // consoleWrite hears the settings arrive in the first frame.
-            Assert.True(Object.FindObjectOfType<consoleWrite>().localAnimator.GetBool("ShowButton"));
-            Assert.Equal("1.0", Analytics.Events.Single(e => e.name == "Application_Version").data["Version"]);
-
-            // The other icons read the settings when the map starts: back from the house, they follow them.
-            Object.FindObjectOfType<UI_Map>().GetComponentInChildren<Button>().Click();
-            Host.Frame();
-            Object.FindObjectOfType<UI_Button_Map>().GetComponent<Button>().Click();
-            Host.Frames(2);
             var icons = Object.FindObjectOfType<YP_RemoteSettings_Controller>();
             Assert.True(icons.xmasbuttonAnimator.GetBool("ShowButton"));
             Assert.False(icons.halloweenbuttonAnimator.GetBool("ShowButton"));
             Assert.True(icons.schoolbuttonAnimator.GetBool("ShowButton"));
+            // consoleWrite hears the settings arrive in the first frame.
+            Host.Frame();
+            Assert.True(Object.FindObjectOfType<consoleWrite>().localAnimator.GetBool("ShowButton"));
+            Assert.Equal("1.0", Analytics.Events.Single(e => e.name == "Application_Version").data["Version"]);
             Assert.Empty(Host.Errors);
         }
 
