@@ -117,9 +117,10 @@ namespace Example
             controller.rightScreenCollider = Obj("RightEdge", cam.transform, 9.5f, 0, 100, tag: "RightEdge").Box(1, 15);
 
             // The drawer stays at world y 0 while the camera slides down to y -5.2 to show it, so its
-            // tabs, slot and drop trigger sit below the closed view.
+            // tabs, slot and drop trigger sit below the closed view. The trigger, from y -9 down,
+            // holds a put-away doll at its slot, its tab and its hidden spot 13 below the slot.
             var drawer = Obj("CharacterDrawer", cam.transform, 0, 0, 100, tag: "CharacterDrawer");
-            drawer.Box(19, 4).offset = new Vector2(0, -11);
+            drawer.Box(19, 16).offset = new Vector2(0, -17);
             var cd = drawer.Add<Character_Drawer>();
             controller.CharacterDrawer = drawer;
             var tabs = new UI_CharacterDrawer_Tab[4];
@@ -127,7 +128,7 @@ namespace Example
             var slot = Obj("Slot (1)", drawer.transform, -7.5f, -10).Add<UI_CharacterDrawer_Slot>(x => x.slotID = 1);
             for (int t = 0; t < 4; t++)
             {
-                var tab = Obj("Tab (" + (t + 1) + ")", drawer.transform, -6 + 4 * t, -8.5f, 0, TapLayer);
+                var tab = Obj("Tab (" + (t + 1) + ")", drawer.transform, -4.5f + 4 * t, -11, -1, TapLayer);
                 Obj("PE", tab.transform).Add<ParticleSystem>();
                 tabs[t] = tab.Add<UI_CharacterDrawer_Tab>(x =>
                 {
@@ -212,7 +213,9 @@ namespace Example
             doll.Sparkles = Obj("Sparkles", root.transform).Add<ParticleSystem>();
             doll.leftHandUnpurchased = Obj("PE_Left", root.transform).Add<ParticleSystem>();
             doll.rightHandUnpurchased = Obj("PE_Right", root.transform).Add<ParticleSystem>();
-            doll.dollsArse = Obj("Arse", root.transform, 0, -0.5f);
+            // The seat or bed frees itself when this small "Butt" trigger leaves it.
+            doll.dollsArse = Obj("Arse", root.transform, 0, -0.5f, 0, 0, "Butt");
+            doll.dollsArse.Box(0.4f, 0.4f);
             doll.myBlanket = Obj("Blanket", root.transform);
             doll.myBlanket.Add<SpriteRenderer>();
             doll.myBlanket.SetActive(false);

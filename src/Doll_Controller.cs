@@ -1719,9 +1719,8 @@ public class Doll_Controller : MonoBehaviour
 
             CameraCollider.enabled = false;
 
-			StartCoroutine (MoveDoll (transform.position, dollPositionInCD, timeTaken, true, 0.8f));
+			yield return StartCoroutine (MoveDoll (transform.position, dollPositionInCD, timeTaken, true, 0.8f));
 
-			yield return new WaitForSeconds (timeTaken);
 
             CameraCollider.enabled = true;
 
@@ -1737,9 +1736,8 @@ public class Doll_Controller : MonoBehaviour
 			float lerpSpeed = 20f;
 			float timeTaken = Mathf.Abs (myCharacterDrawerTab.transform.position.x - transform.position.x) / lerpSpeed;
 
-			StartCoroutine (MoveDoll (transform.position, myCharacterDrawerTab.transform.position, timeTaken, true, 0.8f));
+			yield return StartCoroutine (MoveDoll (transform.position, myCharacterDrawerTab.transform.position, timeTaken, true, 0.8f));
 
-			yield return new WaitForSeconds (timeTaken);
 
 			myCDTab_Component.AnimateTab ();
 			transform.parent = myCharacterDrawerSlot.transform;

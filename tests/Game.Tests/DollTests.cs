@@ -63,6 +63,13 @@ namespace Game.Tests
             Assert.True(doll.myBody.isSitting);
             Assert.Equal("furSitting", doll.myBody.mySpriteRenderer.sprite.name);
             Assert.Equal("Furniture", doll.mySortingGroup.sortingLayerName);
+
+            // Taken away across a second chair to the floor, it frees the first.
+            Host.Build(() => House.Seat("Chair2", 2, -3));
+            Host.Drag(doll.transform.position, new Vector2(-2, 0));
+            Host.Run(1.5f);
+            Assert.False(seat.isOccupied);
+            Assert.Null(seat.dollInChair);
         }
 
         [Fact]
@@ -121,6 +128,31 @@ namespace Game.Tests
             Assert.Same(House.Drawer.slot.transform, doll.transform.parent);
             Assert.Equal(new Vector3(0, -1.4f, -35), doll.transform.localPosition);
             Assert.True(House.Drawer.slot.isOccupiedOnTab01);
+            Assert.Empty(Host.Errors);
+        }
+
+        [Fact]
+        public void PutAwayUnderAHiddenTabItHidesInTheDrawerAndStaysThereThroughTheMap()
+        {
+            PERSISTENCE.instance.CDButton.GetComponent<UnityEngine.UI.Button>().Click();
+            Host.Run(0.6f);
+            Host.Tap(House.Drawer.tabs[1].transform.position);
+            // Tab 2 is shown: the doll rides to its own tab 1 and hides 13 below the slot.
+            Host.Drag(doll.transform.position, new Vector2(0, -10.5f));
+            Host.Run(1);
+            var slot = House.Drawer.slot;
+            Assert.Equal((Vector2)slot.transform.position + new Vector2(0, -13), (Vector2)doll.transform.position);
+            Assert.True(doll.isInCD && slot.isOccupiedOnTab01);
+
+            // To the map and back to the house: it is still in the drawer.
+            Host.Build(() => { var map = Make.Obj("MapButton").Add<UI_Button_Map>(); map.gameObject.Add<UnityEngine.UI.Button>().onClick.AddListener(map.LoadMap); });
+            Object.FindObjectOfType<UI_Button_Map>().GetComponent<UnityEngine.UI.Button>().Click();
+            Host.Frame();
+            Object.FindObjectOfType<UI_Map>().GetComponentInChildren<UnityEngine.UI.Button>().Click();
+            Host.Frames(2);
+            Assert.True(doll.overCharacterDrawer);
+            Assert.Same(slot.transform, doll.transform.parent);
+            Assert.Equal(new Vector3(0, -13, -35), doll.transform.localPosition);
             Assert.Empty(Host.Errors);
         }
 
