@@ -21,6 +21,11 @@ public class ENV_FrontDoor : MonoBehaviour
     public UI_Reward_Meter myRewardMeter;
     public Animator frontDoorAnimator;
 
+    void Awake()
+    {
+        PERSISTENCE.instance.frontDoorAnimator = frontDoorAnimator;
+    }
+
     void Start()
     {
         propsParent = PERSIST_PROPS.instance.gameObject.transform;

@@ -75,6 +75,14 @@ public class HALLOWEEN_Candy : MonoBehaviour
 					newGift02 = Instantiate(contentsOfBag[1], new Vector3(transform.position.x, transform.position.y, -2.0f) + Offset2, Quaternion.identity);
 					newGift03 = Instantiate(contentsOfBag[2], new Vector3(transform.position.x, transform.position.y, -2.0f) + Offset3, Quaternion.identity);
 					newGift04 = Instantiate(contentsOfBag[3], new Vector3(transform.position.x, transform.position.y, -2.0f) + Offset4, Quaternion.identity);
+					PERSIST_PROPS.instance.allProps.Add(newGift01);
+					PERSIST_PROPS.instance.allProps.Add(newGift02);
+					PERSIST_PROPS.instance.allProps.Add(newGift03);
+					PERSIST_PROPS.instance.allProps.Add(newGift04);
+					newGift01.transform.parent = PERSISTENCE.instance.PropsParent;
+					newGift02.transform.parent = PERSISTENCE.instance.PropsParent;
+					newGift03.transform.parent = PERSISTENCE.instance.PropsParent;
+					newGift04.transform.parent = PERSISTENCE.instance.PropsParent;
 					newGift01.GetComponent<Rigidbody2D>().isKinematic = false;
 					newGift02.GetComponent<Rigidbody2D>().isKinematic = false;
 					newGift03.GetComponent<Rigidbody2D>().isKinematic = false;

@@ -14,8 +14,8 @@ public class MACHINE_Container : MonoBehaviour
     #region Variables
     public bool isTrolley;
 	/// <summary>
-	/// Set true only when the fifth slot is filled and set false only when the fifth prop is
-	/// removed; while true, AddProp does nothing.
+	/// Set true when the fifth slot is filled (Awake restores it from the slot count) and set false
+	/// only when the fifth prop is removed; while true, AddProp does nothing.
 	/// </summary>
 	public bool containerIsFull;
     /// <summary>
@@ -53,6 +53,7 @@ public class MACHINE_Container : MonoBehaviour
         PERSISTENCE.instance.WashingMachine = this.gameObject;
         myBoxCollider2D = GetComponent<BoxCollider2D>();
         slotsFilled = PERSISTENCE.instance.slotsFilled;
+        containerIsFull = slotsFilled == 5;
         firstProp = PERSISTENCE.instance.firstProp;
         secondProp = PERSISTENCE.instance.secondProp;
         thirdProp = PERSISTENCE.instance.thirdProp;

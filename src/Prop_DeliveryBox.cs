@@ -44,6 +44,12 @@ public class Prop_DeliveryBox : MonoBehaviour {
         { 5, 1000 },
     };
 
+    void Start()
+    {
+        propsParent = PERSISTENCE.instance.PropsParent;
+        frontDoorAnimator = PERSISTENCE.instance.frontDoorAnimator;
+    }
+
     public void OnSelect()
 	{
 		if (isCollected == false)

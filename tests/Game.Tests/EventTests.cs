@@ -136,11 +136,12 @@ namespace Game.Tests
             Assert.Equal(house.candyPosition.position, bag.transform.position);
             Host.Tap(bag.transform.position);
             Assert.True(house.FrontDoor.activeSelf && house.RadialTimer.activeSelf && house.leftWindow.color == house.lightsOff);
+            int before = AllProps.Count;
             Host.Tap(bag.transform.position);
-            var sweets = Object.FindObjectsOfType<Prop_Controller>().Where(p => p.name.StartsWith("Sweet")).ToList();
-            Assert.Equal(4, sweets.Count);
-            Assert.All(sweets, s => Assert.False(s.myRigidbody2D.isKinematic));
+            Assert.Equal(Clones("Sweet", 1, 2, 3, 4), Added(before));
             Host.Run(20);
+            // The sweets settle on the floor.
+            Assert.All(AllProps.Skip(before), s => Assert.True(s.GetComponent<Rigidbody2D>().isKinematic && s.transform.position.y > -5.1f));
             Assert.True(!bag.gameObject.activeSelf && house.myButton.interactable && house.leftWindow.color == house.lightsOn);
             Assert.Empty(Host.Errors);
         }

@@ -346,19 +346,25 @@ namespace Game.Tests
                 var go = Obj("WashingMachine", null, 0, -1.5f, 0, 0, "Machine");
                 go.Box(2, 2);
                 machine = go.Add<MACHINE_Container>();
-                for (int i = 0; i < 6; i++)
+                for (int i = 0; i < 6 && socks[5] == null; i++)
                 {
                     socks[i] = Prop("Sock" + i, 0, 0);
                     socks[i].transform.position = new Vector3(i < 3 ? -8 + 2 * i : 2 * i - 2, -4.5f, -11);
                 }
             });
 
-            foreach (var sock in socks) Drop(sock, 0, -1.5f);
-            Host.Run(2);
-
-            Assert.True(machine.containerIsFull && PERSISTENCE.instance.slotsFilled == 5 && machine.fifthProp == socks[4].gameObject);
+            foreach (var sock in socks.Take(5)) Drop(sock, 0, -1.5f);
             Assert.All(socks.Take(5), s => Assert.True(s.inMachine));
             Assert.All(socks.Take(4), s => Assert.False(s.myBoxCollider2D.enabled));
+
+            // Upstairs and back: the house's new machine is the full one, and the sixth sock stays out.
+            SceneManager.LoadScene(2);
+            Host.Frames(2);
+            SceneManager.LoadScene(1);
+            Host.Frames(2);
+            Drop(socks[5], 0, -1.5f);
+            Host.Run(2);
+            Assert.True(machine.containerIsFull && PERSISTENCE.instance.slotsFilled == 5 && machine.fifthProp == socks[4].gameObject);
             Assert.True(!socks[5].inMachine && socks[5].mySortingGroup.sortingLayerName == "Floor01");
 
             Host.Drag(new Vector2(0, -1), new Vector2(6, -2));
@@ -434,50 +440,62 @@ namespace Game.Tests
             Assert.Empty(Host.Errors);
         }
 
-        // A package that arrives closed: hidden art, a large collider, particles and a sound.
-        static T Package<T>(string tag, float x) where T : MonoBehaviour
+        // A package that arrives closed: hidden art, a large collider, particles and a sound; a template without x.
+        static T Package<T>(string tag, float? x) where T : MonoBehaviour
         {
-            var prop = Prop(typeof(T).Name, x, -4.5f, tag);
+            var prop = x is float at ? Prop(typeof(T).Name, at, -4.5f, tag) : Template(typeof(T).Name, tag);
             prop.mySpriteRenderer.enabled = false;
             var go = prop.gameObject;
             var package = go.Add<T>();
-            foreach (var (field, value) in new (string, object)[] { ("LargeCollider", go.Box(3, 3)), ("mySpriteRenderer", prop.mySpriteRenderer), ("myPE", go.Add<ParticleSystem>()), ("mySE", go.Add<AudioSource>()), ("propsParent", prop.Props) })
+            foreach (var (field, value) in new (string, object)[] { ("LargeCollider", go.Box(3, 3)), ("mySpriteRenderer", prop.mySpriteRenderer), ("myPE", go.Add<ParticleSystem>()), ("mySE", go.Add<AudioSource>()) })
                 typeof(T).GetField(field).SetValue(package, value);
             return package;
         }
 
-        static Animator FrontDoor()
+        // The house's front door with its delivery person's animator, which the scene also wires into
+        // its PERSISTENCE; the postman brings the given box, the others a plain parcel.
+        static ENV_FrontDoor FrontDoor(GameObject box = null)
         {
-            var door = Obj("FrontDoor").Add<Animator>();
-            Object.FindObjectsOfType<PERSISTENCE>().Last().frontDoorAnimator = door;
+            var go = Obj("FrontDoor");
+            var door = go.Add<ENV_FrontDoor>(d => { d.frontDoorAnimator = go.Add<Animator>(); d.mySpriteRenderer = go.Add<SpriteRenderer>(); d.DeliveryBox = box; d.pizzaBox = d.groceryBag = Template("Parcel").gameObject; d.DeliveryBoxPosition = new Vector3(-6, -4.5f, -11); });
+            Object.FindObjectsOfType<PERSISTENCE>().Last().frontDoorAnimator = door.frontDoorAnimator;
             return door;
         }
 
         [Fact]
         public void DeliveryBoxAndGroceryBagsShowOnTheFirstTouchAndOpenIntoNewProps()
         {
-            Animator door = null;
-            Prop_DeliveryBox box = null;
+            ENV_FrontDoor door = null;
+            Prop_DeliveryBox template = null, box = null;
             Prop_GroceryBag bag = null;
             Prop_GroceryBag_SCHOOL schoolBag = null;
             Start(() =>
             {
-                door = FrontDoor();
-                var gifts = Enumerable.Range(0, 8).Select(i => Template("Gift" + i).gameObject).ToList();
-                box = Package<Prop_DeliveryBox>("DeliveryBox", -6);
-                box.frontDoorAnimator = door;
-                box.PresentList = gifts.Take(6).ToList();
-                bag = Package<Prop_GroceryBag>("GroceryBag", -1);
-                bag.GroceryList = gifts;
-                bag.contentsOfBag = new GameObject[4].ToList();
-                schoolBag = Package<Prop_GroceryBag_SCHOOL>("GroceryBag", 4);
-                schoolBag.contentsOfBag = gifts.Take(4).ToList();
+                // The first load brings the box template and the two bags, kept across loads; each load its own door.
+                if (bag == null)
+                {
+                    var gifts = Enumerable.Range(0, 8).Select(i => Template("Gift" + i).gameObject).ToList();
+                    template = Package<Prop_DeliveryBox>("DeliveryBox", null);
+                    template.PresentList = gifts.Take(6).ToList();
+                    bag = Package<Prop_GroceryBag>("GroceryBag", -1);
+                    bag.GroceryList = gifts;
+                    bag.contentsOfBag = new GameObject[4].ToList();
+                    schoolBag = Package<Prop_GroceryBag_SCHOOL>("GroceryBag", 4);
+                    schoolBag.contentsOfBag = gifts.Take(4).ToList();
+                }
+                door = FrontDoor(template.gameObject);
             });
-            var packages = new MonoBehaviour[] { box, bag, schoolBag };
             var all = PERSIST_PROPS.instance.allProps;
+            // Upstairs and back; then the door's clip calls its event until the postman brings a box.
+            SceneManager.LoadScene(2);
+            Host.Frames(2);
+            SceneManager.LoadScene(1);
+            Host.Frames(2);
+            while (box == null) { door.ActivateDelivery(); box = all.Last().GetComponent<Prop_DeliveryBox>(); }
+            var packages = new MonoBehaviour[] { box, bag, schoolBag };
 
             foreach (var p in packages) Host.Tap(p.transform.position);
-            Assert.Equal(3, door.Triggers.Count(t => t == "HidePostman"));
+            Assert.Equal(3, door.frontDoorAnimator.Triggers.Count(t => t == "HidePostman"));
             Assert.True(!box.LargeCollider.enabled && !bag.LargeCollider.enabled && schoolBag.mySpriteRenderer.enabled);
             int before = all.Count;
 
