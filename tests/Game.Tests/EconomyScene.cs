@@ -74,7 +74,7 @@ namespace Game.Tests
             var door = Obj("FrontDoor", null, 50, 0);
             door.Add<ENV_FrontDoor>(d =>
             {
-                d.myAnimator = door.Add<Animator>(); d.mySpriteRenderer = door.Add<SpriteRenderer>();
+                d.myAnimator = d.frontDoorAnimator = door.Add<Animator>(); d.mySpriteRenderer = door.Add<SpriteRenderer>();
                 d.DeliveryBox = Host.Prefab("DeliveryBox"); d.pizzaBox = Host.Prefab("PizzaBox"); d.groceryBag = Host.Prefab("GroceryBag");
                 d.postmanSprite = Art("postman"); d.pizzaGuySprite = Art("pizzaGuy"); d.groceryGuySprite = Art("groceryGuy");
                 d.DeliveryBoxPosition = new Vector3(50, -4, -11);
