@@ -1721,7 +1721,6 @@ public class Doll_Controller : MonoBehaviour
 
 			yield return StartCoroutine (MoveDoll (transform.position, dollPositionInCD, timeTaken, true, 0.8f));
 
-
             CameraCollider.enabled = true;
 
 			transform.parent = myCharacterDrawerSlot.transform;
@@ -1737,7 +1736,6 @@ public class Doll_Controller : MonoBehaviour
 			float timeTaken = Mathf.Abs (myCharacterDrawerTab.transform.position.x - transform.position.x) / lerpSpeed;
 
 			yield return StartCoroutine (MoveDoll (transform.position, myCharacterDrawerTab.transform.position, timeTaken, true, 0.8f));
-
 
 			myCDTab_Component.AnimateTab ();
 			transform.parent = myCharacterDrawerSlot.transform;

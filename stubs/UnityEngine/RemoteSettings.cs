@@ -18,14 +18,10 @@ namespace UnityEngine
 
         public static bool GetBool(string key) => Values.TryGetValue(key, out var v) && v;
 
-        static Dictionary<string, bool> Values
-        {
-            get
-            {
-                var path = Path.Combine(AppContext.BaseDirectory, "remote-settings.json");
-                return values ??= File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, bool>>(File.ReadAllText(path)) : new Dictionary<string, bool>();
-            }
-        }
+        static Dictionary<string, bool> Values => values ??= Read(Path.Combine(AppContext.BaseDirectory, "remote-settings.json"));
+
+        static Dictionary<string, bool> Read(string path) =>
+            File.Exists(path) ? JsonSerializer.Deserialize<Dictionary<string, bool>>(File.ReadAllText(path)) : new Dictionary<string, bool>();
 
         internal static void Fetch()
         {

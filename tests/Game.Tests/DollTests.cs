@@ -145,7 +145,7 @@ namespace Game.Tests
             Assert.True(doll.isInCD && slot.isOccupiedOnTab01);
 
             // To the map and back to the house: it is still in the drawer.
-            Host.Build(() => { var map = Make.Obj("MapButton").Add<UI_Button_Map>(); map.gameObject.Add<UnityEngine.UI.Button>().onClick.AddListener(map.LoadMap); });
+            Host.Build(EconomyScene.MapButton);
             Object.FindObjectOfType<UI_Button_Map>().GetComponent<UnityEngine.UI.Button>().Click();
             Host.Frame();
             Object.FindObjectOfType<UI_Map>().GetComponentInChildren<UnityEngine.UI.Button>().Click();

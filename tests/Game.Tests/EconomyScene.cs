@@ -81,7 +81,8 @@ namespace Game.Tests
             });
         }
 
-        static void MapButton()
+        /// <summary>The house's button back to the map.</summary>
+        public static void MapButton()
         {
             var map = Obj("MapButton").Add<UI_Button_Map>();
             map.gameObject.Add<Button>().onClick.AddListener(map.LoadMap);

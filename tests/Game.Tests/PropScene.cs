@@ -6,6 +6,7 @@ using Example;
 using StandIn;
 using UnityEngine;
 using UnityEngine.Rendering;
+using UnityEngine.SceneManagement;
 using static Example.Make;
 
 namespace Game.Tests
@@ -24,6 +25,15 @@ namespace Game.Tests
             Host.RegisterScene(2, () => Room(2, 30));
             Host.Start(1);
             Host.Frame();
+        }
+
+        /// <summary>Upstairs (scene 2) and back to the house (scene 1).</summary>
+        public static void UpstairsAndBack()
+        {
+            SceneManager.LoadScene(2);
+            Host.Frames(2);
+            SceneManager.LoadScene(1);
+            Host.Frames(2);
         }
 
         static void Room(int level, float dollX)

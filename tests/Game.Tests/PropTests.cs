@@ -358,10 +358,7 @@ namespace Game.Tests
             Assert.All(socks.Take(4), s => Assert.False(s.myBoxCollider2D.enabled));
 
             // Upstairs and back: the house's new machine is the full one, and the sixth sock stays out.
-            SceneManager.LoadScene(2);
-            Host.Frames(2);
-            SceneManager.LoadScene(1);
-            Host.Frames(2);
+            UpstairsAndBack();
             Drop(socks[5], 0, -1.5f);
             Host.Run(2);
             Assert.True(machine.containerIsFull && PERSISTENCE.instance.slotsFilled == 5 && machine.fifthProp == socks[4].gameObject);
@@ -487,10 +484,7 @@ namespace Game.Tests
             });
             var all = PERSIST_PROPS.instance.allProps;
             // Upstairs and back; then the door's clip calls its event until the postman brings a box.
-            SceneManager.LoadScene(2);
-            Host.Frames(2);
-            SceneManager.LoadScene(1);
-            Host.Frames(2);
+            UpstairsAndBack();
             while (box == null) { door.ActivateDelivery(); box = all.Last().GetComponent<Prop_DeliveryBox>(); }
             var packages = new MonoBehaviour[] { box, bag, schoolBag };
 
