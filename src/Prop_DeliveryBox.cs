@@ -47,14 +47,13 @@ public class Prop_DeliveryBox : MonoBehaviour {
     void Start()
     {
         propsParent = PERSISTENCE.instance.PropsParent;
-        frontDoorAnimator = PERSISTENCE.instance.frontDoorAnimator;
     }
 
     public void OnSelect()
 	{
 		if (isCollected == false)
 		{
-            frontDoorAnimator.SetTrigger("HidePostman");
+            PERSISTENCE.instance.frontDoorAnimator.SetTrigger("HidePostman");
 
             LargeCollider.enabled = false;
 			mySpriteRenderer.enabled = true;

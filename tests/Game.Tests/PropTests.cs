@@ -449,14 +449,12 @@ namespace Game.Tests
             return package;
         }
 
-        // The house's front door with its delivery person's animator, which the scene also wires into
-        // its PERSISTENCE; the postman brings the given box, the others a plain parcel.
+        // The house's front door with its delivery person's animator, which the door hands to
+        // PERSISTENCE itself; the postman brings the given box, the others a plain parcel.
         static ENV_FrontDoor FrontDoor(GameObject box = null)
         {
             var go = Obj("FrontDoor");
-            var door = go.Add<ENV_FrontDoor>(d => { d.frontDoorAnimator = go.Add<Animator>(); d.mySpriteRenderer = go.Add<SpriteRenderer>(); d.DeliveryBox = box; d.pizzaBox = d.groceryBag = Template("Parcel").gameObject; d.DeliveryBoxPosition = new Vector3(-6, -4.5f, -11); });
-            Object.FindObjectsOfType<PERSISTENCE>().Last().frontDoorAnimator = door.frontDoorAnimator;
-            return door;
+            return go.Add<ENV_FrontDoor>(d => { d.frontDoorAnimator = go.Add<Animator>(); d.mySpriteRenderer = go.Add<SpriteRenderer>(); d.DeliveryBox = box; d.pizzaBox = d.groceryBag = Template("Parcel").gameObject; d.DeliveryBoxPosition = new Vector3(-6, -4.5f, -11); });
         }
 
         [Fact]
@@ -483,9 +481,9 @@ namespace Game.Tests
                 door = FrontDoor(template.gameObject);
             });
             var all = PERSIST_PROPS.instance.allProps;
-            // Upstairs and back; then the door's clip calls its event until the postman brings a box.
-            UpstairsAndBack();
+            // The door's clip calls its event until the postman brings a box; upstairs and back before it is touched.
             while (box == null) { door.ActivateDelivery(); box = all.Last().GetComponent<Prop_DeliveryBox>(); }
+            UpstairsAndBack();
             var packages = new MonoBehaviour[] { box, bag, schoolBag };
 
             foreach (var p in packages) Host.Tap(p.transform.position);
