@@ -121,12 +121,12 @@ namespace Example
             return manager;
         }
 
-        /// <summary>The main camera with its controller and the character drawer under it, and the
-        /// scene's UIManager (Input_Controller).</summary>
         /// <summary>The rosters of the last core built, which new dolls and props join.</summary>
         public static PERSIST_DOLLS Dolls;
         public static PERSIST_PROPS Props;
 
+        /// <summary>The main camera with its controller and the character drawer under it, and the
+        /// scene's UIManager (Input_Controller).</summary>
         static void Camera(PERSISTENCE persistence)
         {
             var cam = Obj("Main Camera", null, 0, 0, -100, tag: "MainCamera");
