@@ -131,6 +131,7 @@ public class ECON_FreeStar_Manager : MonoBehaviour
         CalcuateNumberOfFreeStarsToActivate();
         DetermineWhichFreeStarsToActivate();
 
+        StopAllCoroutines();
         StartCoroutine(DisplayFreeStars(StarsToActicate));
 
     }

@@ -293,6 +293,8 @@ public class UI_Star_Meter : MonoBehaviour {
 		Star04.SetActive(false);
 		Star05.SetActive(false);
 		Star06.SetActive(false);
+		Star07.SetActive(false);
+		Star08.SetActive(false);
 		meterCount = 0;
 
 		UpdateStarMeter();

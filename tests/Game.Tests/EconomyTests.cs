@@ -20,7 +20,7 @@ namespace Game.Tests
         static UI_Reward_Meter Reward => PERSISTENCE.instance.myRewardMeter;
         static ECON_StarGameObject[] FreeStars => ECON_FreeStar_Manager.instance.GetComponentsInChildren<ECON_StarGameObject>();
         static ECON_StarGameObject[] Shown => FreeStars.Where(s => s.mySpriteRenderer.enabled).ToArray();
-        static GameObject[] Slots => new[] { Stars.Star01, Stars.Star02, Stars.Star03, Stars.Star04, Stars.Star05, Stars.Star06 };
+        static GameObject[] Slots => new[] { Stars.Star01, Stars.Star02, Stars.Star03, Stars.Star04, Stars.Star05, Stars.Star06, Stars.Star07, Stars.Star08 };
         static int Sent(string name) => Analytics.Events.Count(e => e.name == name);
         static Button Named(string name) => Object.FindObjectsOfType<Button>().Single(b => b.name == name);
 
@@ -56,12 +56,14 @@ namespace Game.Tests
         [Fact]
         public void AFullMeterPaysARewardEmptiesAndBringsTheNextCycleOfFreeStars()
         {
-            EconomyScene.MeterCountAtStart = 2;
+            // An eight-star meter three short, filled while the fourth free star is still on its way.
+            EconomyScene.MeterCountAtStart = 5;
             Host.Start(1);
-            Host.Run(21.1f);
+            Stars.meterSize = 8;
+            Host.Run(15.1f);
             foreach (var star in Shown) { Host.Tap(star.transform.position); Host.Run(0.6f); }
 
-            Assert.Equal(6, Stars.meterCount);
+            Assert.Equal(8, Stars.meterCount);
             Assert.All(Slots, s => Assert.True(s.activeSelf));
             Assert.True(Stars.starMeterIsFull);
             Assert.True(Stars.AdbuttonDisable);
@@ -92,6 +94,7 @@ namespace Game.Tests
             Assert.Single(Shown);
             Host.Run(20);
             Assert.Equal(3, Shown.Length);
+            Assert.Equal(3, ECON_FreeStar_Manager.instance.numberOfFreeStarsOnScreen);
             Assert.Empty(Host.Errors);
         }
 
