@@ -91,6 +91,11 @@ public class VILL_WashingMachineButton_AdView : MonoBehaviour {
             // Saving results to Unity Analytics
             Analytics.CustomEvent("Ad_Start_WashingMachineButton");
         }
+        else
+        {
+            MyWashingMachineDoor.ActivateDoor();
+            buttonIsHidden = true;
+        }
     }
 
     void HandleShowResult(ShowResult result)
@@ -105,11 +110,17 @@ public class VILL_WashingMachineButton_AdView : MonoBehaviour {
 
                 break;
             case ShowResult.Skipped:
+                MyWashingMachineDoor.ActivateDoor();
+                buttonIsHidden = true;
+
                 // Saving results to Unity Analytics
                 Analytics.CustomEvent("Ad_Skip_WashingMachineButton");
 
                 break;
             case ShowResult.Failed:
+                MyWashingMachineDoor.ActivateDoor();
+                buttonIsHidden = true;
+
                 // Saving results to Unity Analytics
                 Analytics.CustomEvent("Ad_Fail_WashingMachineButton");
                 break;

@@ -243,6 +243,14 @@ namespace Game.Tests
             Assert.True(wash.myButton.interactable);
             Assert.Equal(1, PERSISTENCE.instance.myStarMeter.meterCount);
             Assert.True(Logged("Ad_Complete_WashingMachineButton"));
+
+            // A skipped ad puts the door back and the button comes back with the next ready ad.
+            Advertisement.NextResult = ShowResult.Skipped;
+            wash.myButton.Click();
+            Host.Run(2.1f);
+            Assert.True(Logged("Ad_Skip_WashingMachineButton"));
+            Assert.True(door.doorOpen);
+            Assert.True(wash.myButton.interactable);
             Assert.Empty(Host.Errors);
         }
 
