@@ -70,11 +70,11 @@ public class ECON_FreeStar_Manager : MonoBehaviour
         CalcuateNumberOfFreeStarsToActivate();
         DetermineWhichFreeStarsToActivate();
 
-        StartCoroutine(DisplayFreeStars(StarsToActicate));
         if(FreeStarInterval == 0)
         {
             FreeStarInterval = 10;
         }
+        StartCoroutine(DisplayFreeStars(StarsToActicate));
     }
 
     IEnumerator DisplayFreeStars(List<int> starIndexes)

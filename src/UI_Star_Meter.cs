@@ -181,6 +181,7 @@ public class UI_Star_Meter : MonoBehaviour {
 
 		// Clean up clone
 		newStar.SetActive(false);
+		Destroy(newStar);
 
 		// Update Meter
 		meterCount++;

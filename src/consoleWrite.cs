@@ -12,6 +12,13 @@ public class consoleWrite : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+
+        RemoteSettings.Updated -= RemoteSettingsUpdated; // Stop listening once this object is gone
+
+    }
+
     public void RemoteSettingsUpdated() // Passes the VillageIconShow value from Remote Settings to the animator
     {
 
