@@ -340,10 +340,10 @@ public class Prop_Accessory : MonoBehaviour
         }
         else { Debug.Log("Error inside Prop_Accessory > PositionAccessory()"); }
         // if doll is sleeping
-        if (thisDollsHead.dollIsSleeping)
+        if (thisDollsHead.dollIsSleeping && !isRotated)
         {
-            // Transform.Rotate turns relative to the current rotation, so each call on a sleeping
-            // doll adds another 90 degrees; an awake doll gets no rotation change here.
+            // Transform.Rotate turns relative to the current rotation, so a prop already turned
+            // (isRotated) is not turned again; an awake doll gets no rotation change here.
             if(accessoryDirection == ENV_Bed.bedDirection.left)
             {
                 transform.Rotate(new Vector3(0f, 0f, 90f));

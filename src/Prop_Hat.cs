@@ -203,7 +203,7 @@ public class Prop_Hat : MonoBehaviour {
         }
 
 
-        if (thisDollsHead.dollIsSleeping)
+        if (thisDollsHead.dollIsSleeping && !isRotated)
         {
             if (hatDirection == ENV_Bed.bedDirection.left)
             {

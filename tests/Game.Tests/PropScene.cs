@@ -120,6 +120,14 @@ namespace Game.Tests
         /// <summary>The held finger lifted at a point (one frame runs).</summary>
         public static void Lift(Vector2 at) { Host.Touches(new Touch(0, TouchPhase.Ended, Camera.main.WorldToScreenPoint(at))); Host.Frame(); }
 
+        /// <summary>Two fingers put down together on a point and lifted together (two frames run).</summary>
+        public static void TwoFingerTap(Vector2 at)
+        {
+            var p = Camera.main.WorldToScreenPoint(at);
+            Host.Touches(new Touch(0, TouchPhase.Began, p), new Touch(1, TouchPhase.Began, p)); Host.Frame();
+            Host.Touches(new Touch(0, TouchPhase.Ended, p), new Touch(1, TouchPhase.Ended, p)); Host.Frame();
+        }
+
         /// <summary>The player's drag of a prop: the finger goes down on it and is lifted where the
         /// prop's centre is over the point (a held prop rides one unit above the finger).</summary>
         public static void Drop(Component prop, float x, float y)

@@ -87,13 +87,17 @@ namespace Game.Tests
         [Fact]
         public void HatDroppedOnTheHeadIsWornWithEarsTuckedAndGlassesOnTheFace()
         {
-            Prop_Controller hat = null, glasses = null;
+            Prop_Controller hat = null, glasses = null, beard = null;
+            ENV_Bed bed = null;
             Start(() =>
             {
+                bed = House.Bed("Bed", 6, -3, 1);
                 hat = Prop("Hat", -4, -4.5f, "Hat");
                 hat.gameObject.Add<Prop_Hat>();
                 glasses = Prop("Glasses", 4, -4.5f, "Accessory");
                 glasses.gameObject.Add<Prop_Accessory>(a => a.thisAccessoryType = Prop_Accessory.kindOfAccessory.glasses);
+                beard = Prop("Beard", 2, -4.5f, "Accessory");
+                beard.gameObject.Add<Prop_Accessory>(a => a.thisAccessoryType = Prop_Accessory.kindOfAccessory.beard);
             }, dollX: 0);
             var head = Doll1.myHead;
             var face = Doll1.myFace;
@@ -107,6 +111,14 @@ namespace Game.Tests
             Assert.Same(head.headForHat, head.mySpriteRenderer.sprite);
             Assert.Same(face.transform, glasses.transform.parent);
             Assert.True(face.isWearingGlasses && face.glassesOnHead == glasses.gameObject);
+
+            // In bed, the hat worn into it and a beard put on there, each put back by two fingers at once, are turned once only.
+            Host.Drag(Doll1.transform.position, bed.transform.position);
+            Host.Run(0.5f);
+            Drop(beard, face.transform.position.x, face.transform.position.y);
+            TwoFingerTap(beard.transform.position + new Vector3(0.3f, 0));
+            TwoFingerTap(hat.transform.position + new Vector3(-0.4f, 0));
+            Assert.All(new[] { hat, beard }, p => Assert.Equal(90f, p.transform.eulerAngles.z, 2));
             Assert.Empty(Host.Errors);
         }
 
