@@ -84,6 +84,7 @@ public class Prop_Costume : MonoBehaviour
         }
         else if (touchingADoll)
         {
+            dollOutfitIndex = colliderOnDoll.GetComponent<Doll_Body>().currentOutfitIndex;
             colliderOnDoll.GetComponent<Doll_Body>().ChangeBodyOutfit(costumeOutfitIndex);
             dollIsStanding = colliderOnDoll.GetComponent<Doll_Body>().isStandingOnFloor;
             dollFloorY = colliderOnDoll.GetComponent<Doll_Body>().floorYposition;

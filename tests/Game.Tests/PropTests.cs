@@ -136,6 +136,11 @@ namespace Game.Tests
             var body = Doll1.myBody;
             var outfits = PERSISTENCE.instance;
 
+            // Dropped on the doll, then once more before it falls clear: the outfits swap there and back, none is lost.
+            Drop(dress, 1, 1);
+            Drop(dress, 1, 1);
+            Assert.Equal((0, 2), (body.currentOutfitIndex, costume.costumeOutfitIndex));
+
             Drop(dress, 0, 1);
             Host.Run(1);
 
