@@ -220,6 +220,9 @@ public class Doll_Body : MonoBehaviour
     public void RemoveBodyOutfit()
     {
         myParticleSystem.Play();
+        isWearingCostume = false;
+        myCapeSpriteRenderer.sprite = null;
+        myBodySpriteRenderer.enabled = true;
 
         if (isSitting == false)
         {
