@@ -263,11 +263,10 @@ public class Prop_Accessory : MonoBehaviour
                 {
                     if (accessoryDirection == ENV_Bed.bedDirection.left)
                     {
-                        // The adult beard on the left moves only in x, by -beardOffset.y, while on
-                        // the right both axes move. For example, offset (0.2, -0.4) on a head at
-                        // (2, 3, 0) gives (2.4, 3, -2) on the left and (1.6, 2.8, -2) on the
-                        // right.
-                        transform.position = new Vector3(transform.parent.position.x - beardOffset.y, transform.parent.position.y, transform.parent.position.z - 2f);
+                        // The adult beard turns its offset as the glasses do. For example, offset
+                        // (0.2, -0.4) on a head at (2, 3, 0) gives (2.4, 3.2, -2) on the left and
+                        // (1.6, 2.8, -2) on the right.
+                        transform.position = new Vector3(transform.parent.position.x - beardOffset.y, transform.parent.position.y + beardOffset.x, transform.parent.position.z - 2f);
                     }
                     else if (accessoryDirection == ENV_Bed.bedDirection.right)
                     {
@@ -308,7 +307,7 @@ public class Prop_Accessory : MonoBehaviour
                 {
                     if (accessoryDirection == ENV_Bed.bedDirection.left)
                     {
-                        transform.position = new Vector3(transform.parent.position.x - beardOffsetBunny.y, transform.parent.position.y, transform.parent.position.z - 2f);
+                        transform.position = new Vector3(transform.parent.position.x - beardOffsetBunny.y, transform.parent.position.y + beardOffsetBunny.x, transform.parent.position.z - 2f);
                     }
                     else if (accessoryDirection == ENV_Bed.bedDirection.right)
                     {

@@ -148,6 +148,7 @@ public class Prop_Costume : MonoBehaviour
     public void WashCostume()
     {
         mySpriteRenderer.sprite = PERSISTENCE.instance.foldedOutfitList[costumeOutfitIndex];
+        mySpriteRenderer.color = Color.white;
         isFolded = true;
     }
 

@@ -34,7 +34,7 @@ public class Prop_PizzaBox_Closed : MonoBehaviour {
 
     public void OnSelect()
     {
-        if (!isCollected)
+        if (!isCollected && !isOpened)
         {
             PERSISTENCE.instance.frontDoorAnimator.SetTrigger("HidePostman");
             LargeCollider.enabled = false;

@@ -79,6 +79,7 @@ public class Prop_Stackable : MonoBehaviour
                 }
                 else if (overProp)
                 {
+                    otherPropGO.GetComponentInParent<Prop_Stackable>().hasStackedProp = true;
                     if (otherPropGO == lastPropGO)
                     {
                         ChildThisProp();
