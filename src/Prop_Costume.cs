@@ -84,6 +84,7 @@ public class Prop_Costume : MonoBehaviour
         }
         else if (touchingADoll)
         {
+            dollOutfitIndex = colliderOnDoll.GetComponent<Doll_Body>().currentOutfitIndex;
             colliderOnDoll.GetComponent<Doll_Body>().ChangeBodyOutfit(costumeOutfitIndex);
             dollIsStanding = colliderOnDoll.GetComponent<Doll_Body>().isStandingOnFloor;
             dollFloorY = colliderOnDoll.GetComponent<Doll_Body>().floorYposition;
@@ -147,6 +148,7 @@ public class Prop_Costume : MonoBehaviour
     public void WashCostume()
     {
         mySpriteRenderer.sprite = PERSISTENCE.instance.foldedOutfitList[costumeOutfitIndex];
+        mySpriteRenderer.color = Color.white;
         isFolded = true;
     }
 
