@@ -156,7 +156,6 @@ public class UI_Reward_Meter : MonoBehaviour {
             RewardMeterText.text = rewardCounter.ToString();
             if (rewardCounter <= 0)
             {
-                myRewardMeterAnimator.SetTrigger("hide");
                 rewardMeterVisible = false;
             }
             else if (rewardCounter >= 1 && rewardMeterVisible)
