@@ -25,6 +25,7 @@ public class Doll_Foot : MonoBehaviour
                 x = col.gameObject.GetComponent<ENV_FloorCollider>().collidesWith;
             }
 
+            counter++;
             floorColliderVector = col.gameObject.transform.position;
             dollParent.collidingWithFloor = true;
             dollParent.FloorLayer = level;
@@ -44,8 +45,12 @@ public class Doll_Foot : MonoBehaviour
     {
         if (col.gameObject.layer == 10)
         {
-            level = 0;
-            dollParent.collidingWithFloor = false;
+            // the foot may already stand on the next floor, entered before this one was left
+            if (--counter <= 0)
+            {
+                level = 0;
+                dollParent.collidingWithFloor = false;
+            }
 
             if (col.gameObject.tag == "Staircase")
             {

@@ -37,6 +37,13 @@ namespace Game.Tests
             Assert.Equal(-7 + 0.9f, doll.transform.position.y, 3);
             Assert.True(doll.mySortingGroup.sortingOrder > other.mySortingGroup.sortingOrder);
             Assert.Equal(doll.transform.position, doll.GetComponent<Doll_Persistence>().lastPosition);
+
+            // Slid from one shelf onto the next, entered before the first is left, it stays up there.
+            Host.Build(() => { House.Floor("ShelfA", -3, -2, 4, 2); House.Floor("ShelfB", 1, -2, 4.2f, 2); });
+            Host.Drag(doll.transform.position, new Vector2(-3, -1.1f));
+            Host.Drag(doll.transform.position, new Vector2(1.5f, -1.1f));
+            Host.Run(1);
+            Assert.Equal(-2 + 0.9f, doll.transform.position.y, 3);
             Assert.Empty(Host.Errors);
         }
 
