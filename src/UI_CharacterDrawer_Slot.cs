@@ -106,6 +106,24 @@ public class UI_CharacterDrawer_Slot : MonoBehaviour
                     tab04Doll.DollHiddenInCD(false);
                 }
                 break;
+            case 5:
+                if (isOccupiedOnTab05)
+                {
+                    tab05Doll.DollHiddenInCD(false);
+                }
+                break;
+            case 6:
+                if (isOccupiedOnTab06)
+                {
+                    tab06Doll.DollHiddenInCD(false);
+                }
+                break;
+            case 7:
+                if (isOccupiedOnTab07)
+                {
+                    tab07Doll.DollHiddenInCD(false);
+                }
+                break;
             default:
                 Debug.Log("Error in UI_CharacterDrawer_Slot");
                 break;

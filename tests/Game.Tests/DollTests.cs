@@ -135,6 +135,23 @@ namespace Game.Tests
             Assert.Same(House.Drawer.slot.transform, doll.transform.parent);
             Assert.Equal(new Vector3(0, -1.4f, -35), doll.transform.localPosition);
             Assert.True(House.Drawer.slot.isOccupiedOnTab01);
+
+            // A fifth tab shows the doll put away under it.
+            UI_CharacterDrawer_Tab fifth = null;
+            Doll_Controller visitor = null;
+            Host.Build(() =>
+            {
+                fifth = Object.Instantiate(tabs[3], tabs[3].transform.parent);
+                fifth.tabNumber = 5;
+                fifth.transform.localPosition += new Vector3(4, 0);
+                House.Drawer.tabs = tabs.Append(fifth).ToArray();
+                visitor = House.Doll(4, 3, 0, 1, 5);
+            });
+            Host.Drag(visitor.transform.position, new Vector2(-7.5f, -10.5f));
+            Host.Run(1);
+            Host.Tap(fifth.transform.position);
+            Assert.True(fifth.isActiveTab);
+            Assert.Equal((Vector2)House.Drawer.slot.transform.position + new Vector2(0, -1.4f), (Vector2)visitor.transform.position);
             Assert.Empty(Host.Errors);
         }
 
