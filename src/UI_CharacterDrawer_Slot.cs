@@ -138,18 +138,25 @@ public class UI_CharacterDrawer_Slot : MonoBehaviour
                 tab01Doll.myCDSlotActive = true;
                 tab02Doll.myCDSlotActive = false;
                 tab03Doll.myCDSlotActive = false;
+                if (tab04Doll) tab04Doll.myCDSlotActive = false;
                 break;
             case 2:
                 tab01Doll.myCDSlotActive = false;
                 tab02Doll.myCDSlotActive = true;
                 tab03Doll.myCDSlotActive = false;
+                if (tab04Doll) tab04Doll.myCDSlotActive = false;
                 break;
             case 3:
                 tab01Doll.myCDSlotActive = false;
                 tab02Doll.myCDSlotActive = false;
                 tab03Doll.myCDSlotActive = true;
+                if (tab04Doll) tab04Doll.myCDSlotActive = false;
                 break;
             case 4:
+                tab01Doll.myCDSlotActive = false;
+                tab02Doll.myCDSlotActive = false;
+                tab03Doll.myCDSlotActive = false;
+                if (tab04Doll) tab04Doll.myCDSlotActive = true;
                 break;
             default:
                 Debug.Log("ERROR INSIDE : UI_CharacterDrawer_Slot > UpdateActiveSlots()");
