@@ -153,6 +153,7 @@ public class Input_Controller : MonoBehaviour {
                     }
                     break;
                 case TouchPhase.Ended:
+                case TouchPhase.Canceled:
                     if (touchedGameObjects[t.fingerId] != null)
                    {
                         
@@ -175,7 +176,7 @@ public class Input_Controller : MonoBehaviour {
                                 touchedGameObjects[t.fingerId].GetComponentInChildren<Prop_Food>().OnTouchEnded();
                             }
                         }
-                        else if (touchedGameObjects[t.fingerId].layer == 8)
+                        else if (touchedGameObjects[t.fingerId].layer == 8 && t.phase == TouchPhase.Ended) // a canceled touch is no tap
                         {
                             touchedGameObjects[t.fingerId].GetComponent<Tap_Controller>().OnTap();
                         }
