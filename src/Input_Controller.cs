@@ -96,7 +96,7 @@ public class Input_Controller : MonoBehaviour {
             switch (t.phase)
             {
                 case TouchPhase.Began:
-                    if(EventSystem.current.IsPointerOverGameObject (Input.GetTouch(0).fingerId))
+                    if(EventSystem.current.IsPointerOverGameObject (t.fingerId))
                     {
                         break;
                     }
