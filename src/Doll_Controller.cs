@@ -1473,7 +1473,7 @@ public class Doll_Controller : MonoBehaviour
             else if (!overChairCollider && chairTransform.GetComponent<ENV_Seat>().dollInChair != null &&  chairTransform.GetComponent<ENV_Seat>().dollInChair == dollsArse) {
                     chairTransform.GetComponent<ENV_Seat>().isOccupied = false;
                     chairTransform.GetComponent<ENV_Seat>().dollInChair = null;
-                    chairTransform = null;
+                    ChairTransform = null;
             }
 
         }
@@ -1496,7 +1496,7 @@ public class Doll_Controller : MonoBehaviour
 			else if (!overBedCollider && bedTransform.GetComponent<ENV_Bed>().dollInBed != null &&  bedTransform.GetComponent<ENV_Bed>().dollInBed == dollsArse) {
 				bedTransform.GetComponent<ENV_Bed>().isOccupied = false;
 				bedTransform.GetComponent<ENV_Bed>().dollInBed = null;
-				bedTransform = null;
+				BedTransform = null;
 			}
 		}
 	}
