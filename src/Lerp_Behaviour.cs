@@ -33,7 +33,7 @@ public class Lerp_Behaviour : MonoBehaviour {
 			 // Work out how far along we are in the lerp by seeing how far in seconds we are from when we started, 
              // then divide the result in seconds by the total time we want the lerp to take. 
 			float timeSinceStarted = Time.time - _timeStartedLerping;
-			float percentageComplete = timeSinceStarted / timeTakenDuringLerp;
+			float percentageComplete = timeTakenDuringLerp > 0f ? timeSinceStarted / timeTakenDuringLerp : 1f; // no height to cover: done at once
 
             transform.position = Vector3.Lerp ( _startPosition, _endPosition, percentageComplete );
 
