@@ -106,6 +106,24 @@ public class UI_CharacterDrawer_Slot : MonoBehaviour
                     tab04Doll.DollHiddenInCD(false);
                 }
                 break;
+            case 5:
+                if (isOccupiedOnTab05)
+                {
+                    tab05Doll.DollHiddenInCD(false);
+                }
+                break;
+            case 6:
+                if (isOccupiedOnTab06)
+                {
+                    tab06Doll.DollHiddenInCD(false);
+                }
+                break;
+            case 7:
+                if (isOccupiedOnTab07)
+                {
+                    tab07Doll.DollHiddenInCD(false);
+                }
+                break;
             default:
                 Debug.Log("Error in UI_CharacterDrawer_Slot");
                 break;
@@ -120,18 +138,25 @@ public class UI_CharacterDrawer_Slot : MonoBehaviour
                 tab01Doll.myCDSlotActive = true;
                 tab02Doll.myCDSlotActive = false;
                 tab03Doll.myCDSlotActive = false;
+                if (tab04Doll) tab04Doll.myCDSlotActive = false;
                 break;
             case 2:
                 tab01Doll.myCDSlotActive = false;
                 tab02Doll.myCDSlotActive = true;
                 tab03Doll.myCDSlotActive = false;
+                if (tab04Doll) tab04Doll.myCDSlotActive = false;
                 break;
             case 3:
                 tab01Doll.myCDSlotActive = false;
                 tab02Doll.myCDSlotActive = false;
                 tab03Doll.myCDSlotActive = true;
+                if (tab04Doll) tab04Doll.myCDSlotActive = false;
                 break;
             case 4:
+                tab01Doll.myCDSlotActive = false;
+                tab02Doll.myCDSlotActive = false;
+                tab03Doll.myCDSlotActive = false;
+                if (tab04Doll) tab04Doll.myCDSlotActive = true;
                 break;
             default:
                 Debug.Log("ERROR INSIDE : UI_CharacterDrawer_Slot > UpdateActiveSlots()");

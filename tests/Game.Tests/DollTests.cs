@@ -37,6 +37,13 @@ namespace Game.Tests
             Assert.Equal(-7 + 0.9f, doll.transform.position.y, 3);
             Assert.True(doll.mySortingGroup.sortingOrder > other.mySortingGroup.sortingOrder);
             Assert.Equal(doll.transform.position, doll.GetComponent<Doll_Persistence>().lastPosition);
+
+            // Slid from one shelf onto the next, entered before the first is left, it stays up there.
+            Host.Build(() => { House.Floor("ShelfA", -3, -2, 4, 2); House.Floor("ShelfB", 1, -2, 4.2f, 2); });
+            Host.Drag(doll.transform.position, new Vector2(-3, -1.1f));
+            Host.Drag(doll.transform.position, new Vector2(1.5f, -1.1f));
+            Host.Run(1);
+            Assert.Equal(-2 + 0.9f, doll.transform.position.y, 3);
             Assert.Empty(Host.Errors);
         }
 
@@ -49,6 +56,11 @@ namespace Game.Tests
             Host.Frames(2);
             Assert.Equal(6.5f, doll.transform.position.y, 3);
             Assert.Equal("Selected", doll.mySortingGroup.sortingLayerName);
+
+            // The system cancels the touch: the doll is let go as if lifted.
+            Host.Touches(new Touch(0, TouchPhase.Canceled, new Vector2(start.x, 4000)));
+            Host.Frame();
+            Assert.False(doll.isSelected);
         }
 
         [Fact]
@@ -128,6 +140,23 @@ namespace Game.Tests
             Assert.Same(House.Drawer.slot.transform, doll.transform.parent);
             Assert.Equal(new Vector3(0, -1.4f, -35), doll.transform.localPosition);
             Assert.True(House.Drawer.slot.isOccupiedOnTab01);
+
+            // A fifth tab shows the doll put away under it.
+            UI_CharacterDrawer_Tab fifth = null;
+            Doll_Controller visitor = null;
+            Host.Build(() =>
+            {
+                fifth = Object.Instantiate(tabs[3], tabs[3].transform.parent);
+                fifth.tabNumber = 5;
+                fifth.transform.localPosition += new Vector3(4, 0);
+                House.Drawer.tabs = tabs.Append(fifth).ToArray();
+                visitor = House.Doll(4, 3, 0, 1, 5);
+            });
+            Host.Drag(visitor.transform.position, new Vector2(-7.5f, -10.5f));
+            Host.Run(1);
+            Host.Tap(fifth.transform.position);
+            Assert.True(fifth.isActiveTab);
+            Assert.Equal((Vector2)House.Drawer.slot.transform.position + new Vector2(0, -1.4f), (Vector2)visitor.transform.position);
             Assert.Empty(Host.Errors);
         }
 
