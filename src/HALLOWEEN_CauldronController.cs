@@ -38,7 +38,8 @@ public class HALLOWEEN_CauldronController : MonoBehaviour
 	public void SelectNextPotion()
 	{
 		NextPotion = Random.Range (0, PotionList.Count);
-		while (NextPotion == LastThreePotions [1] || NextPotion == LastThreePotions [2] || NextPotion == LastThreePotions [3])
+		// A history slot counts only while the list holds more potions than its number, so one potion is always left
+		while ((NextPotion == LastThreePotions [1] && PotionList.Count > 1) || (NextPotion == LastThreePotions [2] && PotionList.Count > 2) || (NextPotion == LastThreePotions [3] && PotionList.Count > 3))
 		{
 			NextPotion = Random.Range (0, PotionList.Count);
 		}

@@ -38,7 +38,8 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 	public void SelectNextCostume () {
 		 
 		NextCostume01 = Random.Range(0, costumeList.Count);
-		while( NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5] ) {
+		// A history slot counts only while the list holds more costumes than its number, so one costume is always left
+		while( (NextCostume01 == LastFiveCostumes[1] && costumeList.Count > 1) || (NextCostume01 == LastFiveCostumes[2] && costumeList.Count > 2) || (NextCostume01 == LastFiveCostumes[3] && costumeList.Count > 3) || (NextCostume01 == LastFiveCostumes[4] && costumeList.Count > 4) || (NextCostume01 == LastFiveCostumes[5] && costumeList.Count > 5) ) {
 		NextCostume01 = Random.Range(0, costumeList.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
@@ -48,7 +49,7 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 		LastFiveCostumes[1] = NextCostume01;
 
 		NextCostume02 = Random.Range(0, costumeList.Count);
-		while( NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5] ) {
+		while( (NextCostume02 == LastFiveCostumes[1] && costumeList.Count > 1) || (NextCostume02 == LastFiveCostumes[2] && costumeList.Count > 2) || (NextCostume02 == LastFiveCostumes[3] && costumeList.Count > 3) || (NextCostume02 == LastFiveCostumes[4] && costumeList.Count > 4) || (NextCostume02 == LastFiveCostumes[5] && costumeList.Count > 5) ) {
 		NextCostume02 = Random.Range(0, costumeList.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
@@ -58,7 +59,7 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 		LastFiveCostumes[1] = NextCostume02;
 
 		NextCostume03 = Random.Range(0, costumeList.Count);
-		while( NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5] ) {
+		while( (NextCostume03 == LastFiveCostumes[1] && costumeList.Count > 1) || (NextCostume03 == LastFiveCostumes[2] && costumeList.Count > 2) || (NextCostume03 == LastFiveCostumes[3] && costumeList.Count > 3) || (NextCostume03 == LastFiveCostumes[4] && costumeList.Count > 4) || (NextCostume03 == LastFiveCostumes[5] && costumeList.Count > 5) ) {
 		NextCostume03 = Random.Range(0, costumeList.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
@@ -72,7 +73,7 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 	public void SelectNextCostume02 () {
 
 		NextCostume01 = Random.Range(0, costumeList02.Count);  
-		while( NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5] ) {
+		while( (NextCostume01 == LastFiveCostumes[1] && costumeList02.Count > 1) || (NextCostume01 == LastFiveCostumes[2] && costumeList02.Count > 2) || (NextCostume01 == LastFiveCostumes[3] && costumeList02.Count > 3) || (NextCostume01 == LastFiveCostumes[4] && costumeList02.Count > 4) || (NextCostume01 == LastFiveCostumes[5] && costumeList02.Count > 5) ) {
 		NextCostume01 = Random.Range(0, costumeList02.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
@@ -82,7 +83,7 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 		LastFiveCostumes[1] = NextCostume01;
 
 		NextCostume02 = Random.Range(0, costumeList02.Count);
-		while( NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5] ) {
+		while( (NextCostume02 == LastFiveCostumes[1] && costumeList02.Count > 1) || (NextCostume02 == LastFiveCostumes[2] && costumeList02.Count > 2) || (NextCostume02 == LastFiveCostumes[3] && costumeList02.Count > 3) || (NextCostume02 == LastFiveCostumes[4] && costumeList02.Count > 4) || (NextCostume02 == LastFiveCostumes[5] && costumeList02.Count > 5) ) {
 		NextCostume02 = Random.Range(0, costumeList02.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];
@@ -92,7 +93,7 @@ public class HALLOWEEN_CostumeController : MonoBehaviour {
 		LastFiveCostumes[1] = NextCostume02;
 
 		NextCostume03 = Random.Range(0, costumeList02.Count);
-		while( NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5] ) {
+		while( (NextCostume03 == LastFiveCostumes[1] && costumeList02.Count > 1) || (NextCostume03 == LastFiveCostumes[2] && costumeList02.Count > 2) || (NextCostume03 == LastFiveCostumes[3] && costumeList02.Count > 3) || (NextCostume03 == LastFiveCostumes[4] && costumeList02.Count > 4) || (NextCostume03 == LastFiveCostumes[5] && costumeList02.Count > 5) ) {
 		NextCostume03 = Random.Range(0, costumeList02.Count);
 		}
 		LastFiveCostumes[5] = LastFiveCostumes[4];

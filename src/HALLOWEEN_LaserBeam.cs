@@ -17,7 +17,8 @@ public class HALLOWEEN_LaserBeam : MonoBehaviour {
 	public void SelectNextColour () {
 
 		NextColour = Random.Range (0, PERSISTENCE.instance.furColours.Count); //randomize incoming number
-		while (NextColour == LastTwoColours[1] || NextColour == LastTwoColours[2]) // use method "while" to hold the selected number until comparison with lookup list is done
+		// a history slot counts only while there are more colours than its number, so one colour is always left
+		while ((NextColour == LastTwoColours[1] && PERSISTENCE.instance.furColours.Count > 1) || (NextColour == LastTwoColours[2] && PERSISTENCE.instance.furColours.Count > 2)) // use method "while" to hold the selected number until comparison with lookup list is done
 		{
 			NextColour = Random.Range (0, PERSISTENCE.instance.furColours.Count); // re-assign a value to the number if match in dictionary < loop runs until no match found
 		}

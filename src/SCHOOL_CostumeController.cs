@@ -38,12 +38,13 @@ public class SCHOOL_CostumeController : MonoBehaviour
     public void SelectNextCostume()
     {
         //Randomly select three costumes from the list
+        //A history slot counts only while the list holds more costumes than its number, so one costume is always left
         NextCostume01 = Random.Range(0, costumeList.Count);
-        while (NextCostume01 == LastFiveCostumes[1] ||
-            NextCostume01 == LastFiveCostumes[2] ||
-            NextCostume01 == LastFiveCostumes[3] ||
-            NextCostume01 == LastFiveCostumes[4] ||
-            NextCostume01 == LastFiveCostumes[5])
+        while ((NextCostume01 == LastFiveCostumes[1] && costumeList.Count > 1) ||
+            (NextCostume01 == LastFiveCostumes[2] && costumeList.Count > 2) ||
+            (NextCostume01 == LastFiveCostumes[3] && costumeList.Count > 3) ||
+            (NextCostume01 == LastFiveCostumes[4] && costumeList.Count > 4) ||
+            (NextCostume01 == LastFiveCostumes[5] && costumeList.Count > 5))
         {
             NextCostume01 = Random.Range(0, costumeList.Count);
         }
@@ -55,11 +56,11 @@ public class SCHOOL_CostumeController : MonoBehaviour
 
 
         NextCostume02 = Random.Range(0, costumeList.Count);
-        while (NextCostume02 == LastFiveCostumes[1] ||
-            NextCostume02 == LastFiveCostumes[2] ||
-            NextCostume02 == LastFiveCostumes[3] ||
-            NextCostume02 == LastFiveCostumes[4] ||
-            NextCostume02 == LastFiveCostumes[5])
+        while ((NextCostume02 == LastFiveCostumes[1] && costumeList.Count > 1) ||
+            (NextCostume02 == LastFiveCostumes[2] && costumeList.Count > 2) ||
+            (NextCostume02 == LastFiveCostumes[3] && costumeList.Count > 3) ||
+            (NextCostume02 == LastFiveCostumes[4] && costumeList.Count > 4) ||
+            (NextCostume02 == LastFiveCostumes[5] && costumeList.Count > 5))
         {
             NextCostume02 = Random.Range(0, costumeList.Count);
         }
@@ -71,11 +72,11 @@ public class SCHOOL_CostumeController : MonoBehaviour
 
 
         NextCostume03 = Random.Range(0, costumeList.Count);
-        while (NextCostume03 == LastFiveCostumes[1] ||
-            NextCostume03 == LastFiveCostumes[2] ||
-            NextCostume03 == LastFiveCostumes[3] ||
-            NextCostume03 == LastFiveCostumes[4] ||
-            NextCostume03 == LastFiveCostumes[5])
+        while ((NextCostume03 == LastFiveCostumes[1] && costumeList.Count > 1) ||
+            (NextCostume03 == LastFiveCostumes[2] && costumeList.Count > 2) ||
+            (NextCostume03 == LastFiveCostumes[3] && costumeList.Count > 3) ||
+            (NextCostume03 == LastFiveCostumes[4] && costumeList.Count > 4) ||
+            (NextCostume03 == LastFiveCostumes[5] && costumeList.Count > 5))
         {
             NextCostume03 = Random.Range(0, costumeList.Count);
         }

@@ -4,7 +4,7 @@
  * NextCostume fields, then reads those fields to clone prefabs at tray slots 0 to 2. It registers
  * the clones in PERSIST_PROPS.instance.allProps, parents them under propsParent, and plays effects
  * and a star. Both lists share one five-slot history of recent indexes that lasts across calls, so
- * a new pick avoids the last five picks of either kind.
+ * a new pick avoids the last five picks of either kind, or as many as the list can spare.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -92,10 +92,11 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
     {
         //First Food Item
         NextCostume01 = Random.Range(0, foodList.Count);
-        // Retries until the index matches none of the five history slots. The slots start at 1000,
+        // Retries until the index matches none of the five history slots; slot k counts only while
+        // the list holds more than k items, so one index is always left. The slots start at 1000,
         // which no index of a shorter list can equal, so early calls only avoid picks already
         // made.
-        while (NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5])
+        while ((NextCostume01 == LastFiveCostumes[1] && foodList.Count > 1) || (NextCostume01 == LastFiveCostumes[2] && foodList.Count > 2) || (NextCostume01 == LastFiveCostumes[3] && foodList.Count > 3) || (NextCostume01 == LastFiveCostumes[4] && foodList.Count > 4) || (NextCostume01 == LastFiveCostumes[5] && foodList.Count > 5))
         {
             NextCostume01 = Random.Range(0, foodList.Count);
         }
@@ -110,8 +111,8 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
         //Second Food Item
         NextCostume02 = Random.Range(0, foodList.Count);
         // Slot 1 now holds the first pick, so the second pick can never repeat it within this
-        // call.
-        while (NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5])
+        // call unless the list holds a single item.
+        while ((NextCostume02 == LastFiveCostumes[1] && foodList.Count > 1) || (NextCostume02 == LastFiveCostumes[2] && foodList.Count > 2) || (NextCostume02 == LastFiveCostumes[3] && foodList.Count > 3) || (NextCostume02 == LastFiveCostumes[4] && foodList.Count > 4) || (NextCostume02 == LastFiveCostumes[5] && foodList.Count > 5))
         {
             NextCostume02 = Random.Range(0, foodList.Count);
         }
@@ -124,8 +125,8 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
         //Third Food Item
         NextCostume03 = Random.Range(0, foodList.Count);
         // After three picks, slots 1 to 3 hold this call's items and slots 4 and 5 hold the
-        // previous call's last two, so the next call avoids all five.
-        while (NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5])
+        // previous call's last two, so the next call avoids all five on a list of more than five.
+        while ((NextCostume03 == LastFiveCostumes[1] && foodList.Count > 1) || (NextCostume03 == LastFiveCostumes[2] && foodList.Count > 2) || (NextCostume03 == LastFiveCostumes[3] && foodList.Count > 3) || (NextCostume03 == LastFiveCostumes[4] && foodList.Count > 4) || (NextCostume03 == LastFiveCostumes[5] && foodList.Count > 5))
         {
             NextCostume03 = Random.Range(0, foodList.Count);
         }
@@ -145,7 +146,7 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
     {
         //First Drink Item
         NextCostume01 = Random.Range(0, drinksList.Count);
-        while (NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5])
+        while ((NextCostume01 == LastFiveCostumes[1] && drinksList.Count > 1) || (NextCostume01 == LastFiveCostumes[2] && drinksList.Count > 2) || (NextCostume01 == LastFiveCostumes[3] && drinksList.Count > 3) || (NextCostume01 == LastFiveCostumes[4] && drinksList.Count > 4) || (NextCostume01 == LastFiveCostumes[5] && drinksList.Count > 5))
         {
             NextCostume01 = Random.Range(0, drinksList.Count);
         }
@@ -157,7 +158,7 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
 
         //Second Drink Item
         NextCostume02 = Random.Range(0, drinksList.Count);
-        while (NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5])
+        while ((NextCostume02 == LastFiveCostumes[1] && drinksList.Count > 1) || (NextCostume02 == LastFiveCostumes[2] && drinksList.Count > 2) || (NextCostume02 == LastFiveCostumes[3] && drinksList.Count > 3) || (NextCostume02 == LastFiveCostumes[4] && drinksList.Count > 4) || (NextCostume02 == LastFiveCostumes[5] && drinksList.Count > 5))
         {
             NextCostume02 = Random.Range(0, drinksList.Count);
         }
@@ -169,7 +170,7 @@ public class SCHOOL_VendingMachineController : MonoBehaviour
 
         //Third Drink Item
         NextCostume03 = Random.Range(0, drinksList.Count);
-        while (NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5])
+        while ((NextCostume03 == LastFiveCostumes[1] && drinksList.Count > 1) || (NextCostume03 == LastFiveCostumes[2] && drinksList.Count > 2) || (NextCostume03 == LastFiveCostumes[3] && drinksList.Count > 3) || (NextCostume03 == LastFiveCostumes[4] && drinksList.Count > 4) || (NextCostume03 == LastFiveCostumes[5] && drinksList.Count > 5))
         {
             NextCostume03 = Random.Range(0, drinksList.Count);
         }

@@ -35,6 +35,9 @@ namespace Game.Tests
 
         static void Start(System.Action content) { EventScene.Register(content); Host.Start(1); Host.Frame(); }
 
+        /// <summary>Runs a job on a worker, so a job that never ends fails the test instead of hanging it.</summary>
+        static void Ends(System.Action job) => Assert.True(System.Threading.Tasks.Task.Run(job).Wait(10000), "the job never ends");
+
         // ---- Halloween ----
 
         [Fact]
@@ -67,6 +70,10 @@ namespace Game.Tests
             Assert.Equal(rack.garmentBags01.Concat(rack.garmentBags02).Select(b => b.transform.position), AllProps.Select(p => p.transform.position));
             Assert.Equal(Clones("Costume", 1, 2, 3, 4, 5, 6), Added(0).OrderBy(n => n));
             Assert.Equal(2, Stars());
+            // A list of five still hangs three new costumes: the record excludes no more than the list can spare.
+            rack.costumeList.RemoveAt(5);
+            Ends(() => { Press<HALLOWEEN_Ad_Costume>(1); Press<HALLOWEEN_Ad_Costume>(1); });
+            Assert.Equal(3, Added(9).Distinct().Count());
             Assert.Empty(Host.Errors);
         }
 
@@ -76,7 +83,7 @@ namespace Game.Tests
             Start(EventScene.Halloween);
             var cauldron = Find<HALLOWEEN_CauldronController>();
             var button = cauldron.CauldronAdButton.myButton;
-            for (int i = 0; i < 4; i++)
+            void Brew()
             {
                 Press(button.gameObject);
                 var potion = Object.FindObjectsOfType<HALLOWEEN_Potion>().Single(p => p.uncollected);
@@ -85,8 +92,12 @@ namespace Game.Tests
                 Host.Drag(potion.transform.position, new Vector2(-8, 3));
                 Assert.True(button.interactable);
             }
+            for (int i = 0; i < 4; i++) Brew();
             // Each brew avoids the last three, so four brews bring all four potions, the last too.
             Assert.Equal(Clones("Potion", 1, 2, 3, 4), Added(0).OrderBy(n => n));
+            // A list of three keeps brewing: the record excludes no more than the list can spare.
+            cauldron.PotionList.RemoveAt(3);
+            Ends(() => { for (int i = 0; i < 3; i++) Brew(); });
             Assert.Empty(Host.Errors);
         }
 
@@ -269,6 +280,10 @@ namespace Game.Tests
             Assert.Equal(Find<SCHOOL_CostumeController>().garmentBags01.Select(b => b.transform.position), AllProps.Select(p => p.transform.position));
             Assert.Equal(3, Added(0).Distinct().Count());
             Assert.Equal(1, Stars());
+            // A list of three hangs three costumes again and again: the record excludes no more than the list can spare.
+            Find<SCHOOL_CostumeController>().costumeList.RemoveRange(3, 3);
+            Ends(() => { Press<SCHOOL_Ad_Costume>(); Press<SCHOOL_Ad_Costume>(); });
+            Assert.Equal(3, Added(6).Distinct().Count());
             Assert.Empty(Host.Errors);
         }
 
@@ -291,6 +306,9 @@ namespace Game.Tests
                 Assert.True(button.interactable);
             }
             Assert.Equal(new[] { "IceCreamBag(Clone)", "PizzaBox(Clone)", "BurgerBag(Clone)" }, bags);
+            // Delivered bags are kept with the persistent props, so they stay after a scene change.
+            Load(2);
+            Assert.Equal(bags, Added(0));
             Assert.Empty(Host.Errors);
         }
 
@@ -324,6 +342,10 @@ namespace Game.Tests
             Assert.All(Added(6), n => Assert.StartsWith("Soda", n));
             Assert.Equal(machine.foodTrayPositions02.Select(t => t.transform.position), AllProps.Skip(6).Select(p => p.transform.position));
             Assert.Equal(3, Stars());
+            // A list of three keeps serving: the record excludes no more than the list can spare.
+            machine.drinksList.RemoveRange(3, 3);
+            Ends(() => { Press<SCHOOL_Ad_VendingMachine>(2); Press<SCHOOL_Ad_VendingMachine>(2); });
+            Assert.Equal(3, Added(12).Distinct().Count());
             Assert.Empty(Host.Errors);
         }
 
