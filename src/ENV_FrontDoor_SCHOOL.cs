@@ -35,18 +35,24 @@ public class ENV_FrontDoor_SCHOOL : MonoBehaviour
             case 1:
                 mySpriteRenderer.sprite = iceCreamGuySprite;
                 GameObject iceCream = Instantiate(PERSIST_PROPS.instance.iceCreamBag, DeliveryBoxPosition, Quaternion.identity);
+                PERSIST_PROPS.instance.allProps.Add(iceCream);
+                iceCream.transform.parent = propsParent;
                 deliveryPersonCounter++;
                 break;
 
             case 2:
                 mySpriteRenderer.sprite = pizzaGuySprite;
                 GameObject pizza = Instantiate(PERSIST_PROPS.instance.pizzaBox, DeliveryBoxPosition, Quaternion.identity);
+                PERSIST_PROPS.instance.allProps.Add(pizza);
+                pizza.transform.parent = propsParent;
                 deliveryPersonCounter++;
                 break;
 
             case 3:
                 mySpriteRenderer.sprite = burgerGuySprite;
                 GameObject burger = Instantiate(PERSIST_PROPS.instance.burgerBag, DeliveryBoxPosition, Quaternion.identity);
+                PERSIST_PROPS.instance.allProps.Add(burger);
+                burger.transform.parent = propsParent;
                 deliveryPersonCounter = 1;
                 break;
 
