@@ -240,20 +240,29 @@ public class ENV_Bed : MonoBehaviour
 
             case 4:
                 {
-                    PERSISTENCE.instance.transformBed04 = gameObject.transform;
+                    if (PERSISTENCE.instance)
+                    {
+                        PERSISTENCE.instance.transformBed04 = gameObject.transform;
+                    }
                     break;
                 }
 
             case 5:
                 {
-                    PERSISTENCE.instance.transformBed05 = gameObject.transform;
+                    if (PERSISTENCE.instance)
+                    {
+                        PERSISTENCE.instance.transformBed05 = gameObject.transform;
+                    }
 
                     break;
                 }
 
             case 6:
                 {
-                    PERSISTENCE.instance.transformBed06 = gameObject.transform;
+                    if (PERSISTENCE.instance)
+                    {
+                        PERSISTENCE.instance.transformBed06 = gameObject.transform;
+                    }
 
                     break;
                 }
