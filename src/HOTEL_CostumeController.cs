@@ -47,7 +47,7 @@ public class HOTEL_CostumeController : MonoBehaviour {
 	public void SelectNextCostume() {
 		NextCostume01 = Random.Range(0, costumeList.Count);
 
-		while (NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5]) {
+		while ((NextCostume01 == LastFiveCostumes[1] && costumeList.Count > 1) || (NextCostume01 == LastFiveCostumes[2] && costumeList.Count > 2) || (NextCostume01 == LastFiveCostumes[3] && costumeList.Count > 3) || (NextCostume01 == LastFiveCostumes[4] && costumeList.Count > 4) || (NextCostume01 == LastFiveCostumes[5] && costumeList.Count > 5)) {
 			NextCostume01 = Random.Range (0, costumeList.Count);
 		}
 
@@ -58,7 +58,7 @@ public class HOTEL_CostumeController : MonoBehaviour {
 		LastFiveCostumes [1] = NextCostume01;
 
 		NextCostume02 = Random.Range(0, costumeList.Count);
-		while (NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5]) {
+		while ((NextCostume02 == LastFiveCostumes[1] && costumeList.Count > 1) || (NextCostume02 == LastFiveCostumes[2] && costumeList.Count > 2) || (NextCostume02 == LastFiveCostumes[3] && costumeList.Count > 3) || (NextCostume02 == LastFiveCostumes[4] && costumeList.Count > 4) || (NextCostume02 == LastFiveCostumes[5] && costumeList.Count > 5)) {
 			NextCostume02 = Random.Range (0, costumeList.Count);
 		}
 
@@ -69,7 +69,7 @@ public class HOTEL_CostumeController : MonoBehaviour {
 		LastFiveCostumes [1] = NextCostume02;
 
 		NextCostume03 = Random.Range(0, costumeList.Count);
-		while (NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5]) {
+		while ((NextCostume03 == LastFiveCostumes[1] && costumeList.Count > 1) || (NextCostume03 == LastFiveCostumes[2] && costumeList.Count > 2) || (NextCostume03 == LastFiveCostumes[3] && costumeList.Count > 3) || (NextCostume03 == LastFiveCostumes[4] && costumeList.Count > 4) || (NextCostume03 == LastFiveCostumes[5] && costumeList.Count > 5)) {
 			NextCostume03 = Random.Range (0, costumeList.Count);
 		}
 
@@ -83,7 +83,7 @@ public class HOTEL_CostumeController : MonoBehaviour {
 	public void SelectNextCostume02() {
 		NextCostume01 = Random.Range(0, costumeList02.Count);
 
-		while (NextCostume01 == LastFiveCostumes[1] || NextCostume01 == LastFiveCostumes[2] || NextCostume01 == LastFiveCostumes[3] || NextCostume01 == LastFiveCostumes[4] || NextCostume01 == LastFiveCostumes[5]) {
+		while ((NextCostume01 == LastFiveCostumes[1] && costumeList02.Count > 1) || (NextCostume01 == LastFiveCostumes[2] && costumeList02.Count > 2) || (NextCostume01 == LastFiveCostumes[3] && costumeList02.Count > 3) || (NextCostume01 == LastFiveCostumes[4] && costumeList02.Count > 4) || (NextCostume01 == LastFiveCostumes[5] && costumeList02.Count > 5)) {
 			NextCostume01 = Random.Range (0, costumeList02.Count);
 		}
 
@@ -94,7 +94,7 @@ public class HOTEL_CostumeController : MonoBehaviour {
 		LastFiveCostumes [1] = NextCostume01;
 
 		NextCostume02 = Random.Range(0, costumeList02.Count);
-		while (NextCostume02 == LastFiveCostumes[1] || NextCostume02 == LastFiveCostumes[2] || NextCostume02 == LastFiveCostumes[3] || NextCostume02 == LastFiveCostumes[4] || NextCostume02 == LastFiveCostumes[5]) {
+		while ((NextCostume02 == LastFiveCostumes[1] && costumeList02.Count > 1) || (NextCostume02 == LastFiveCostumes[2] && costumeList02.Count > 2) || (NextCostume02 == LastFiveCostumes[3] && costumeList02.Count > 3) || (NextCostume02 == LastFiveCostumes[4] && costumeList02.Count > 4) || (NextCostume02 == LastFiveCostumes[5] && costumeList02.Count > 5)) {
 			NextCostume02 = Random.Range (0, costumeList02.Count);
 		}
 
@@ -105,7 +105,7 @@ public class HOTEL_CostumeController : MonoBehaviour {
 		LastFiveCostumes [1] = NextCostume02;
 
 		NextCostume03 = Random.Range(0, costumeList02.Count);
-		while (NextCostume03 == LastFiveCostumes[1] || NextCostume03 == LastFiveCostumes[2] || NextCostume03 == LastFiveCostumes[3] || NextCostume03 == LastFiveCostumes[4] || NextCostume03 == LastFiveCostumes[5]) {
+		while ((NextCostume03 == LastFiveCostumes[1] && costumeList02.Count > 1) || (NextCostume03 == LastFiveCostumes[2] && costumeList02.Count > 2) || (NextCostume03 == LastFiveCostumes[3] && costumeList02.Count > 3) || (NextCostume03 == LastFiveCostumes[4] && costumeList02.Count > 4) || (NextCostume03 == LastFiveCostumes[5] && costumeList02.Count > 5)) {
 			NextCostume03 = Random.Range (0, costumeList02.Count);
 		}
 

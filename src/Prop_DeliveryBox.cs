@@ -1,7 +1,8 @@
 /*
  * A present box that opens in two taps. The first tap hides the postman and shows the box; the
  * second plays effects, spawns a random entry from PresentList and deactivates the box one second
- * later. SelectNextGift draws indexes while avoiding the last five draws.
+ * later. SelectNextGift draws indexes while avoiding the last five draws, or as many as the list
+ * can spare.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -92,11 +93,11 @@ public class Prop_DeliveryBox : MonoBehaviour {
     {
         nextPresent = UnityEngine.Random.Range(0, PresentList.Count);
 
-        // Rerolls until the index differs from all five recorded ones, so once five real picks are
-        // stored the list needs more than five presents for the loop to end. Example with 8
+        // Rerolls until the index differs from all five recorded ones; slot k counts only while the
+        // list holds more than k presents, so a short list always leaves one. Example with 8
         // presents and history 3, 7, 1, 1000, 1000: a roll of 7 is rejected and a roll of 4 is
         // kept.
-        while (nextPresent == LastFiveGifts[1] || nextPresent == LastFiveGifts[2] || nextPresent == LastFiveGifts[3] || nextPresent == LastFiveGifts[4] || nextPresent == LastFiveGifts[5])
+        while ((nextPresent == LastFiveGifts[1] && PresentList.Count > 1) || (nextPresent == LastFiveGifts[2] && PresentList.Count > 2) || (nextPresent == LastFiveGifts[3] && PresentList.Count > 3) || (nextPresent == LastFiveGifts[4] && PresentList.Count > 4) || (nextPresent == LastFiveGifts[5] && PresentList.Count > 5))
         {
             nextPresent = UnityEngine.Random.Range(0, PresentList.Count);
         }

@@ -130,11 +130,11 @@ public class Prop_GroceryBag_SCHOOL : MonoBehaviour {
             nextPresent = UnityEngine.Random.Range(0, GroceryList.Count);
 
             // Stop the adding gift on the next four loops, if its currently in Dictionary of LastFiveGifts           
-            while (nextPresent == LastFiveGifts [1] ||
-                nextPresent == LastFiveGifts [2] ||
-                nextPresent == LastFiveGifts [3] ||
-                nextPresent == LastFiveGifts [4] ||
-                nextPresent == LastFiveGifts [5])
+            while ((nextPresent == LastFiveGifts [1] && GroceryList.Count > 1) ||
+                (nextPresent == LastFiveGifts [2] && GroceryList.Count > 2) ||
+                (nextPresent == LastFiveGifts [3] && GroceryList.Count > 3) ||
+                (nextPresent == LastFiveGifts [4] && GroceryList.Count > 4) ||
+                (nextPresent == LastFiveGifts [5] && GroceryList.Count > 5))
             {
                 nextPresent = UnityEngine.Random.Range(0, GroceryList.Count);
             }

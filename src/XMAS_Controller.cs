@@ -5,8 +5,8 @@
  * XMAS_Present.RemoveGiftFromTree later calls CheckBoxAvailable(false) to give the slot back.
  * boxCounter and allBoxesUsed are kept in step only by CheckBoxAvailable, which also refreshes the
  * timer button on every change. SelectNextGift draws a random index into PresentList that avoids
- * the last five picks; XMAS_Present.UnWrapGift calls it and then reads nextPresent, so the two
- * must run in that order.
+ * the last five picks, or as many as the list can spare; XMAS_Present.UnWrapGift calls it and then
+ * reads nextPresent, so the two must run in that order.
  */
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -269,9 +269,10 @@ public class XMAS_Controller : MonoBehaviour
     public void SelectNextGift()
     {
         nextPresent = Random.Range(0, PresentList.Count);
-        // Redraws until the index matches none of the five stored picks. Example with 10 presents
+        // Redraws until the index matches none of the five stored picks; slot k counts only while
+        // the list holds more than k presents, so one is always left. Example with 10 presents
         // and history {3, 7, 1000, 1000, 1000}: a draw of 7 is rejected, and a draw of 4 is kept.
-        while(nextPresent == LastFiveGifts[1]||nextPresent == LastFiveGifts[2] || nextPresent == LastFiveGifts[3] || nextPresent == LastFiveGifts[4] || nextPresent == LastFiveGifts[5])
+        while((nextPresent == LastFiveGifts[1] && PresentList.Count > 1)||(nextPresent == LastFiveGifts[2] && PresentList.Count > 2) || (nextPresent == LastFiveGifts[3] && PresentList.Count > 3) || (nextPresent == LastFiveGifts[4] && PresentList.Count > 4) || (nextPresent == LastFiveGifts[5] && PresentList.Count > 5))
         {
             nextPresent = Random.Range(0, PresentList.Count);
         }
