@@ -108,6 +108,11 @@ namespace Game.Tests
             Assert.Equal(0, PERSISTENCE.instance.dollInBed01);
             Assert.Equal(0f, doll.transform.eulerAngles.z, 2);
             Assert.Empty(Host.Errors);
+
+            // A bed numbered 4 to 6 woken before the persistent core exists wakes without error, as beds 1 to 3 do.
+            PERSISTENCE.instance = null;
+            Host.Build(() => House.Bed("Bed4", -12, -3, 4));
+            Assert.Empty(Host.Errors);
         }
 
         [Fact]
