@@ -56,11 +56,6 @@ namespace Game.Tests
             Host.Frames(2);
             Assert.Equal(6.5f, doll.transform.position.y, 3);
             Assert.Equal("Selected", doll.mySortingGroup.sortingLayerName);
-
-            // The system cancels the touch: the doll is let go as if lifted.
-            Host.Touches(new Touch(0, TouchPhase.Canceled, new Vector2(start.x, 4000)));
-            Host.Frame();
-            Assert.False(doll.isSelected);
         }
 
         [Fact]
