@@ -7,9 +7,9 @@ public class ENV_Elevator : MonoBehaviour
     public UI_SceneChange DownButton;
     public UI_SceneChange.ElevatorDirection direction;
 
-    public void CloseDoors(UI_SceneChange.ElevatorDirection variable)
+    public void CloseDoors(UI_SceneChange.ElevatorDirection newDirection)
     {
-        direction = variable;
+        direction = newDirection;
         myAnimator.SetTrigger("Close");
     }
 
