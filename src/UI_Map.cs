@@ -5,9 +5,9 @@ public class UI_Map : MonoBehaviour {
 
 
 
-    public void LoadScene(int Sceneint)
+    public void LoadScene(int sceneIndex)
     {
-        SceneManager.LoadScene(Sceneint);
+        SceneManager.LoadScene(sceneIndex);
     }
 
 }
