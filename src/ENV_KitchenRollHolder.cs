@@ -81,14 +81,14 @@ public class ENV_KitchenRollHolder : MonoBehaviour {
     public void DispenseSheetOfToiletPaper()
 {
     sheetsRemaining--;
-    GameObject parcel = Instantiate(mySheetOfKitchenPaper.gameObject);
-    parcel.transform.position = this.gameObject.transform.position;
-    parcel.transform.parent = PERSIST_PROPS.instance.gameObject.transform;
-    PERSIST_PROPS.instance.allProps.Add(parcel);
+    GameObject newSheetOfKitchenPaper = Instantiate(mySheetOfKitchenPaper.gameObject);
+    newSheetOfKitchenPaper.transform.position = this.gameObject.transform.position;
+    newSheetOfKitchenPaper.transform.parent = PERSIST_PROPS.instance.gameObject.transform;
+    PERSIST_PROPS.instance.allProps.Add(newSheetOfKitchenPaper);
 
     if (sheetsRemaining > 0)
     {
-        parcel.transform.position = this.gameObject.transform.position;
+        newSheetOfKitchenPaper.transform.position = this.gameObject.transform.position;
     }
     else if (sheetsRemaining <= 0)
     {
@@ -103,10 +103,10 @@ public class ENV_KitchenRollHolder : MonoBehaviour {
         sheetsRemaining = 10;
         mySpriteRenderer.sprite = fullRoll;
 
-        GameObject parcel = Instantiate(mySheetOfKitchenPaper.gameObject);
-        parcel.transform.position = this.gameObject.transform.position;
-        parcel.transform.parent = PERSIST_PROPS.instance.gameObject.transform;
-        PERSIST_PROPS.instance.allProps.Add(parcel);
+        GameObject newSheetOfKitchenPaper = Instantiate(mySheetOfKitchenPaper.gameObject);
+        newSheetOfKitchenPaper.transform.position = this.gameObject.transform.position;
+        newSheetOfKitchenPaper.transform.parent = PERSIST_PROPS.instance.gameObject.transform;
+        PERSIST_PROPS.instance.allProps.Add(newSheetOfKitchenPaper);
 
     }
 
