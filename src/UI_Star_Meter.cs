@@ -96,9 +96,9 @@ public class UI_Star_Meter : MonoBehaviour {
 	}
 
 	// put a star in the star meter from the floor
-	public void AddStarToMeterFromWorldSpace(Transform myTransform)
+	public void AddStarToMeterFromWorldSpace(Transform starSource)
 	{
-        StartCoroutine(MoveFoundStarIntoMeter(myTransform));
+        StartCoroutine(MoveFoundStarIntoMeter(starSource));
 	}
 
 	// This just move the big star from the TV angel in to the star meter
@@ -164,10 +164,10 @@ public class UI_Star_Meter : MonoBehaviour {
 	}
 
 	// Move the star from a world position into the meter - this is for indefinite amount of stars outside the tv
-	IEnumerator MoveFoundStarIntoMeter(Transform targetTransform)
+	IEnumerator MoveFoundStarIntoMeter(Transform starSource)
 	{
         // Instatiate a star clone at the new location
-        Vector3 cloneInstantiationPosition = Camera.main.WorldToScreenPoint(targetTransform.position);
+        Vector3 cloneInstantiationPosition = Camera.main.WorldToScreenPoint(starSource.position);
 		GameObject newStar = Instantiate(inGameStar, cloneInstantiationPosition, Quaternion.identity, canvasTransform);
         newStar.transform.position = cloneInstantiationPosition;
 
