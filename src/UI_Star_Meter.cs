@@ -151,7 +151,7 @@ public class UI_Star_Meter : MonoBehaviour {
         }
         else
         {
-            // Hide data panel, show video panel
+            // Hide data panel and video panel
             TV_FullScreenPanel.SetActive(false);
             Screen02.SetActive(false);
 
