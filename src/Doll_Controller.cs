@@ -102,7 +102,7 @@ public class Doll_Controller : MonoBehaviour
 	public Vector3 floorVector;
 
     // Need these to allow OnDollSortingGroupIncrement to reduce the position
-    private bool boolFlag = false;
+    private bool raisingOwnIncrement = false;
     Vector3 offset;
 
     #endregion
@@ -188,15 +188,15 @@ public class Doll_Controller : MonoBehaviour
 
         transform.position = new Vector3(transform.position.x, transform.position.y, Mathf.Floor( transform.position.z) - (myOrderInLayer / 100f));
 
-        boolFlag = true;
+        raisingOwnIncrement = true;
         if(OnDollSortingGroupIncrement != null)
             OnDollSortingGroupIncrement(); 
 
-        boolFlag = false;    
+        raisingOwnIncrement = false;    
 	}
 
     public void ReducePositionInOrderInLayer() {
-        if(!boolFlag) {
+        if(!raisingOwnIncrement) {
             if(!dollIsSleeping){
             if(myOrderInLayer > 0) {
                 myOrderInLayer--;
