@@ -91,12 +91,12 @@ public class PERSIST_DOLLS : MonoBehaviour
     }
 
     // to update current camera colliders (used when rooms switch)
-    public void UpdateCameraCollider(BoxCollider2D x)
+    public void UpdateCameraCollider(BoxCollider2D cameraCollider)
     {
         foreach (GameObject activeDoll in allDolls)
         {
             // Each doll needs a Doll_Controller, and all dolls receive the same collider object.
-            activeDoll.GetComponent<Doll_Controller>().CameraCollider = x;
+            activeDoll.GetComponent<Doll_Controller>().CameraCollider = cameraCollider;
         }
     }
 }
