@@ -111,12 +111,12 @@ public class Input_Controller : MonoBehaviour {
                     if (hit.collider.gameObject.layer == 17 || hit.collider.gameObject.layer == 12 || hit.collider.gameObject.layer == 21 || hit.collider.gameObject.layer == 8) // 17 and 12 are the layers for props and dolls
                         {
                             int fingerIndex = t.fingerId;
-                            GameObject gameObject = hit.collider.gameObject;
-                            touchedGameObjects[fingerIndex] = gameObject;
+                            GameObject touchedObject = hit.collider.gameObject;
+                            touchedGameObjects[fingerIndex] = touchedObject;
 
                             if (hit.transform.gameObject.layer == 12) // If the object being touched is a doll
                             {
-                                if (gameObject.GetComponent<Doll_Controller>().isPushingTrolley)
+                                if (touchedObject.GetComponent<Doll_Controller>().isPushingTrolley)
                                 {
                                     yScreenMin = -4.5f;
                                 }
@@ -125,20 +125,20 @@ public class Input_Controller : MonoBehaviour {
                                     yScreenMin = -6.5f;
                                 }
 
-                                gameObject.GetComponent<Doll_Controller>().OnTouchBegan();
-                                TouchOffset[fingerIndex] = touchPosition - gameObject.transform.position;
+                                touchedObject.GetComponent<Doll_Controller>().OnTouchBegan();
+                                TouchOffset[fingerIndex] = touchPosition - touchedObject.transform.position;
                             }
 
                             else if (hit.collider.gameObject.layer == 17) // If the object being touched is a prop
                             {
-                                gameObject.GetComponent<Prop_Controller>().OnTouchBegan();
+                                touchedObject.GetComponent<Prop_Controller>().OnTouchBegan();
 
-                                if (gameObject.tag == "Costume")
+                                if (touchedObject.tag == "Costume")
                                 {
-                                    gameObject.GetComponentInChildren<Prop_Costume>().OnTouchBegan();
+                                    touchedObject.GetComponentInChildren<Prop_Costume>().OnTouchBegan();
                                 }
 
-                                TouchOffset[fingerIndex] = gameObject.GetComponent<Prop_Controller>().moveUpByVector;
+                                TouchOffset[fingerIndex] = touchedObject.GetComponent<Prop_Controller>().moveUpByVector;
                             }
 
                             else if(hit.collider.gameObject.layer == 21)
