@@ -27,7 +27,6 @@ public class HOTEL_AfternoonTeaController : MonoBehaviour {
 
 	}
 
-	//STEP 02: Create a reference to a GO 
 	public void ServeDinnerTable01() {
 
 		foreach(GameObject prefabFIge in cupCakesTable01) {

@@ -42,8 +42,6 @@ public class HOTEL_CostumeController : MonoBehaviour {
 
 	}
 
-	//STEP 02: Create a reference to a GO 
-
 	public void SelectNextCostume() {
 		NextCostume01 = Random.Range(0, costumeList.Count);
 

@@ -25,7 +25,6 @@ public class HOTEL_PoolTerraceController : MonoBehaviour {
 
 	}
 
-	//STEP 02: Create a reference to a GO 
 	public void ServeIcecreams() {
 
 		foreach(GameObject prefabIcecream in Icecreams) {

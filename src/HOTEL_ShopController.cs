@@ -51,8 +51,6 @@ public class HOTEL_ShopController : MonoBehaviour {
 
 	}
 
-	//STEP 02: Create a reference to a GO 
-
 	public void GenerateTennisShop() {
 		TennisShopWindow.SetActive (false);
 

@@ -24,7 +24,6 @@ public class HOTEL_Timer_Restaurant : MonoBehaviour {
 	private GameObject nextBox;
 
 
-	//STEP 02 : Adding references to components
 	[Header ("References to Components")]
 	public Animator myAnimator;
 	public AudioSource myAudioSource;
