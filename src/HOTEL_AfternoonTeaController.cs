@@ -29,14 +29,14 @@ public class HOTEL_AfternoonTeaController : MonoBehaviour {
 
 	public void ServeDinnerTable01() {
 
-		foreach(GameObject prefabFIge in cupCakesTable01) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in cupCakesTable01) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}
 
-		foreach(GameObject prefabFIge in PiesTable01) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in PiesTable01) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 			spawnedObject.GetComponent<XMAS_Dinner_Dish>().UncoverDishOnTable();
@@ -54,14 +54,14 @@ public class HOTEL_AfternoonTeaController : MonoBehaviour {
 		
 	public void ServeDinnerTable02() {
 
-		foreach(GameObject prefabFIge in cupCakesTable02) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in cupCakesTable02) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}
 
-		foreach(GameObject prefabFIge in PiesTable02) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in PiesTable02) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 			spawnedObject.GetComponent<XMAS_Dinner_Dish>().UncoverDishOnTable();

@@ -54,8 +54,8 @@ public class HOTEL_ShopController : MonoBehaviour {
 	public void GenerateTennisShop() {
 		TennisShopWindow.SetActive (false);
 
-		foreach(GameObject prefabFIge in TennisShopProps) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in TennisShopProps) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}
@@ -76,8 +76,8 @@ public class HOTEL_ShopController : MonoBehaviour {
 	public void GeneratePoolShop() {
 		PoolShopWindow.SetActive (false);
 
-		foreach(GameObject prefabFIge in PoolShopProps) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in PoolShopProps) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}

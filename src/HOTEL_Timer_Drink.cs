@@ -96,9 +96,9 @@ public class HOTEL_Timer_Drink : MonoBehaviour {
 	}
 
 	private void ServeSandwiches() {
-		GameObject prefabFoodchick = Instantiate(Drink);
-		PERSIST_PROPS.instance.allProps.Add (prefabFoodchick);
-		prefabFoodchick.transform.parent = propsParent;
+		GameObject newDrink = Instantiate(Drink);
+		PERSIST_PROPS.instance.allProps.Add (newDrink);
+		newDrink.transform.parent = propsParent;
 		myPE.Play ();
 		mySE.Play ();
 	}

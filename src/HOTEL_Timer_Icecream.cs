@@ -96,9 +96,9 @@ public class HOTEL_Timer_Icecream : MonoBehaviour {
 	}
 
 	private void ServeSandwiches() {
-		GameObject prefabFoodchick = Instantiate(Icecream);
-		PERSIST_PROPS.instance.allProps.Add (prefabFoodchick);
-		prefabFoodchick.transform.parent = propsParent;
+		GameObject newIcecream = Instantiate(Icecream);
+		PERSIST_PROPS.instance.allProps.Add (newIcecream);
+		newIcecream.transform.parent = propsParent;
 		myPE.Play ();
 		mySE.Play ();
 	}

@@ -97,8 +97,8 @@ public class HOTEL_Timer_Restaurant : MonoBehaviour {
 
 	private void ServeSandwiches() {
 
-		foreach(GameObject prefabFIge in Sandwiches) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in Sandwiches) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}

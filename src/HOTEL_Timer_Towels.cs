@@ -97,8 +97,8 @@ public class HOTEL_Timer_Towels : MonoBehaviour {
 
 	private void ServeSandwiches() {
 
-		foreach(GameObject prefabFIge in Towels) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in Towels) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}
