@@ -82,7 +82,7 @@ public class HOTEL_Timer_Drink : MonoBehaviour {
 		if (!timerPaused) {
 			RadialTimer.SetActive (false);
 
-			ServeSandwiches ();
+			ServeDrink ();
 
 			TimerButtonPressed (false);
 
@@ -95,7 +95,7 @@ public class HOTEL_Timer_Drink : MonoBehaviour {
 
 	}
 
-	private void ServeSandwiches() {
+	private void ServeDrink() {
 		GameObject newDrink = Instantiate(Drink);
 		PERSIST_PROPS.instance.allProps.Add (newDrink);
 		newDrink.transform.parent = propsParent;

@@ -82,7 +82,7 @@ public class HOTEL_Timer_Icecream : MonoBehaviour {
 		if (!timerPaused) {
 			RadialTimer.SetActive (false);
 
-			ServeSandwiches ();
+			ServeIcecream ();
 
 			TimerButtonPressed (false);
 
@@ -95,7 +95,7 @@ public class HOTEL_Timer_Icecream : MonoBehaviour {
 
 	}
 
-	private void ServeSandwiches() {
+	private void ServeIcecream() {
 		GameObject newIcecream = Instantiate(Icecream);
 		PERSIST_PROPS.instance.allProps.Add (newIcecream);
 		newIcecream.transform.parent = propsParent;

@@ -82,7 +82,7 @@ public class HOTEL_Timer_Towels : MonoBehaviour {
 		if (!timerPaused) {
 			RadialTimer.SetActive (false);
 
-			ServeSandwiches ();
+			ServeTowels ();
 
 			TimerButtonPressed (false);
 
@@ -95,7 +95,7 @@ public class HOTEL_Timer_Towels : MonoBehaviour {
 
 	}
 
-	private void ServeSandwiches() {
+	private void ServeTowels() {
 
 		foreach(GameObject prefab in Towels) {
 			GameObject spawnedObject = Instantiate(prefab);
