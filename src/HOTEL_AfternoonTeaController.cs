@@ -42,14 +42,14 @@ public class HOTEL_AfternoonTeaController : MonoBehaviour {
 			spawnedObject.GetComponent<XMAS_Dinner_Dish>().UncoverDishOnTable();
 		}
 
-		GameObject PrefabTeaPot = Instantiate(TeaPot01);
-		PERSIST_PROPS.instance.allProps.Add (PrefabTeaPot);
-		PrefabTeaPot.transform.parent = propsParent;
+		GameObject newTeaPot = Instantiate(TeaPot01);
+		PERSIST_PROPS.instance.allProps.Add (newTeaPot);
+		newTeaPot.transform.parent = propsParent;
 
 		myPE01.Play ();
 		mySE.Play ();
 
-		myStarMeter.AddStarToMeterFromWorldSpace(PrefabTeaPot.transform);
+		myStarMeter.AddStarToMeterFromWorldSpace(newTeaPot.transform);
 	}
 		
 	public void ServeDinnerTable02() {
@@ -67,14 +67,14 @@ public class HOTEL_AfternoonTeaController : MonoBehaviour {
 			spawnedObject.GetComponent<XMAS_Dinner_Dish>().UncoverDishOnTable();
 		}
 
-		GameObject PrefabTeaPot = Instantiate(TeaPot02);
-		PERSIST_PROPS.instance.allProps.Add (PrefabTeaPot);
-		PrefabTeaPot.transform.parent = propsParent;
+		GameObject newTeaPot = Instantiate(TeaPot02);
+		PERSIST_PROPS.instance.allProps.Add (newTeaPot);
+		newTeaPot.transform.parent = propsParent;
 
 		myPE02.Play ();
 		mySE.Play ();
 
-		myStarMeter.AddStarToMeterFromWorldSpace(PrefabTeaPot.transform);
+		myStarMeter.AddStarToMeterFromWorldSpace(newTeaPot.transform);
 	}
 
 
