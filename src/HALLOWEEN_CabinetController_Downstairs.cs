@@ -63,7 +63,7 @@ public class HALLOWEEN_CabinetController_Downstairs : MonoBehaviour
 		WitchCabinetColliders01.SetActive(true);
 		foreach (GameObject WitchCabinetProp in WitchCabinetProps01) // and this is a forloop
 		{
-			GameObject WitchCabinetPropClone = Instantiate(WitchCabinetProp) as GameObject;
+			GameObject WitchCabinetPropClone = Instantiate(WitchCabinetProp);
 			PERSIST_PROPS.instance.allProps.Add(WitchCabinetPropClone);
 			WitchCabinetPropClone.transform.parent = propsParent;
 		}
@@ -81,7 +81,7 @@ public class HALLOWEEN_CabinetController_Downstairs : MonoBehaviour
 		WitchCabinetColliders02.SetActive(true);
 		foreach (GameObject WitchCabinetProp in WitchCabinetProps02) // and this is a forloop
 		{
-			GameObject WitchCabinetPropClone = Instantiate(WitchCabinetProp) as GameObject;
+			GameObject WitchCabinetPropClone = Instantiate(WitchCabinetProp);
 			PERSIST_PROPS.instance.allProps.Add(WitchCabinetPropClone);
 			WitchCabinetPropClone.transform.parent = propsParent;
 		}
@@ -99,7 +99,7 @@ public class HALLOWEEN_CabinetController_Downstairs : MonoBehaviour
 		LabColliders.SetActive(true);
 		foreach (GameObject LabProp in LabProps) // and this is a forloop
 		{
-			GameObject LabPropClone = Instantiate(LabProp) as GameObject;
+			GameObject LabPropClone = Instantiate(LabProp);
 			PERSIST_PROPS.instance.allProps.Add(LabPropClone);
 			LabPropClone.transform.parent = propsParent;
 		}

@@ -52,7 +52,7 @@ public class HALLOWEEN_CabinetController_Upstairs : MonoBehaviour
 		BathroomCabinetColliders.SetActive(true);
 		foreach (GameObject BathroomCabinetProp in BathroomCabinetProps) // and this is a forloop
 		{
-			GameObject BathroomCabinetPropClone = Instantiate(BathroomCabinetProp) as GameObject;
+			GameObject BathroomCabinetPropClone = Instantiate(BathroomCabinetProp);
 			PERSIST_PROPS.instance.allProps.Add(BathroomCabinetPropClone);
 			BathroomCabinetPropClone.transform.parent = propsParent;
 		}
@@ -70,7 +70,7 @@ public class HALLOWEEN_CabinetController_Upstairs : MonoBehaviour
 		PantryCabinetColliders.SetActive(true);
 		foreach (GameObject PantryCabinetProp in PantryCabinetProps) // and this is a forloop
 		{
-			GameObject PantryCabinetPropClone = Instantiate(PantryCabinetProp) as GameObject;
+			GameObject PantryCabinetPropClone = Instantiate(PantryCabinetProp);
 			PERSIST_PROPS.instance.allProps.Add(PantryCabinetPropClone);
 			PantryCabinetPropClone.transform.parent = propsParent;
 		}

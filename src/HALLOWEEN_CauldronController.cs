@@ -52,7 +52,7 @@ public class HALLOWEEN_CauldronController : MonoBehaviour
 	public void GeneratePotion ()
 	{
 		SelectNextPotion();
-		newPotion = Instantiate(PotionList[NextPotion], PotionLocation.position, Quaternion.identity) as GameObject;
+		newPotion = Instantiate(PotionList[NextPotion], PotionLocation.position, Quaternion.identity);
 		newPotion.GetComponent<HALLOWEEN_Potion>().myCauldron = this;
 		myPE01.Play();
 		mySE.Play();

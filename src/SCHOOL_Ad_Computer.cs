@@ -115,7 +115,7 @@ public class SCHOOL_Ad_Computer : MonoBehaviour {
 	void GenerateRewardProp ()
 	{
 		foreach (GameObject reward in rewardProps) {
-			GameObject newProp = Instantiate (reward) as GameObject;
+			GameObject newProp = Instantiate (reward);
 			PERSIST_PROPS.instance.allProps.Add (newProp);
 			newProp.transform.parent = propsParent;
 		}
