@@ -81,8 +81,8 @@ public class XMAS_PresentButton_AdView : MonoBehaviour
         
         // allBoxesUsed is read again before each box because opening one can use up the last. With
         // one box left, the first block opens it and the next two are skipped.
-        XMAS_Controller boxesUsed1 = FindObjectOfType<XMAS_Controller>();
-        if (!boxesUsed1.allBoxesUsed)
+        XMAS_Controller controller1 = FindObjectOfType<XMAS_Controller>();
+        if (!controller1.allBoxesUsed)
         {
             NextAvailableBox01 = myXMASController.ReturnNextAvailableGiftBox();
             NextAvailableBox01.GetComponent<XMAS_Present>().RevealGiftBox(true);
@@ -91,16 +91,16 @@ public class XMAS_PresentButton_AdView : MonoBehaviour
             UpdateScreen();
         }
 
-        XMAS_Controller boxesUsed2 = FindObjectOfType<XMAS_Controller>();
-        if (!boxesUsed2.allBoxesUsed)
+        XMAS_Controller controller2 = FindObjectOfType<XMAS_Controller>();
+        if (!controller2.allBoxesUsed)
         {
             NextAvailableBox02 = myXMASController.ReturnNextAvailableGiftBox();
             NextAvailableBox02.GetComponent<XMAS_Present>().RevealGiftBox(true);
             UpdateScreen();
         }
 
-        XMAS_Controller boxesUsed3 = FindObjectOfType<XMAS_Controller>();
-        if (!boxesUsed3.allBoxesUsed)
+        XMAS_Controller controller3 = FindObjectOfType<XMAS_Controller>();
+        if (!controller3.allBoxesUsed)
         {
             NextAvailableBox03 = myXMASController.ReturnNextAvailableGiftBox();
             NextAvailableBox03.GetComponent<XMAS_Present>().RevealGiftBox(true);
@@ -121,24 +121,24 @@ public class XMAS_PresentButton_AdView : MonoBehaviour
         {
             case ShowResult.Finished:
 
-                XMAS_Controller boxesUsed1 = FindObjectOfType<XMAS_Controller>();
-                if (!boxesUsed1.allBoxesUsed)
+                XMAS_Controller controller1 = FindObjectOfType<XMAS_Controller>();
+                if (!controller1.allBoxesUsed)
                 {
                     NextAvailableBox01 = myXMASController.ReturnNextAvailableGiftBox();
                     NextAvailableBox01.GetComponent<XMAS_Present>().RevealGiftBox(true);
                     UpdateScreen();
                 }
 
-                XMAS_Controller boxesUsed2 = FindObjectOfType<XMAS_Controller>();
-                if (!boxesUsed2.allBoxesUsed)
+                XMAS_Controller controller2 = FindObjectOfType<XMAS_Controller>();
+                if (!controller2.allBoxesUsed)
                 {
                     NextAvailableBox02 = myXMASController.ReturnNextAvailableGiftBox();
                     NextAvailableBox02.GetComponent<XMAS_Present>().RevealGiftBox(true);
                     UpdateScreen();
                 }
 
-                XMAS_Controller boxesUsed3 = FindObjectOfType<XMAS_Controller>();
-                if (!boxesUsed3.allBoxesUsed)
+                XMAS_Controller controller3 = FindObjectOfType<XMAS_Controller>();
+                if (!controller3.allBoxesUsed)
                 {
                     NextAvailableBox03 = myXMASController.ReturnNextAvailableGiftBox();
                     NextAvailableBox03.GetComponent<XMAS_Present>().RevealGiftBox(true);

@@ -122,8 +122,8 @@ public class XMAS_PresentButton_Free : MonoBehaviour
             // Ends the timer 
             TimerButtonPressed(false);
 
-            XMAS_Controller boxesUsed1 = FindObjectOfType<XMAS_Controller>();
-            if (!boxesUsed1.allBoxesUsed)
+            XMAS_Controller controller = FindObjectOfType<XMAS_Controller>();
+            if (!controller.allBoxesUsed)
             {
                 nextBox = FindObjectOfType<XMAS_Controller>().ReturnNextAvailableGiftBox();
                 nextBox.GetComponent<XMAS_Present>().RevealGiftBox(true);
