@@ -27,55 +27,54 @@ public class HOTEL_AfternoonTeaController : MonoBehaviour {
 
 	}
 
-	//STEP 02: Create a reference to a GO 
 	public void ServeDinnerTable01() {
 
-		foreach(GameObject prefabFIge in cupCakesTable01) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in cupCakesTable01) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}
 
-		foreach(GameObject prefabFIge in PiesTable01) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in PiesTable01) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 			spawnedObject.GetComponent<XMAS_Dinner_Dish>().UncoverDishOnTable();
 		}
 
-		GameObject PrefabTeaPot = Instantiate(TeaPot01);
-		PERSIST_PROPS.instance.allProps.Add (PrefabTeaPot);
-		PrefabTeaPot.transform.parent = propsParent;
+		GameObject newTeaPot = Instantiate(TeaPot01);
+		PERSIST_PROPS.instance.allProps.Add (newTeaPot);
+		newTeaPot.transform.parent = propsParent;
 
 		myPE01.Play ();
 		mySE.Play ();
 
-		myStarMeter.AddStarToMeterFromWorldSpace(PrefabTeaPot.transform);
+		myStarMeter.AddStarToMeterFromWorldSpace(newTeaPot.transform);
 	}
 		
 	public void ServeDinnerTable02() {
 
-		foreach(GameObject prefabFIge in cupCakesTable02) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in cupCakesTable02) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}
 
-		foreach(GameObject prefabFIge in PiesTable02) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in PiesTable02) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 			spawnedObject.GetComponent<XMAS_Dinner_Dish>().UncoverDishOnTable();
 		}
 
-		GameObject PrefabTeaPot = Instantiate(TeaPot02);
-		PERSIST_PROPS.instance.allProps.Add (PrefabTeaPot);
-		PrefabTeaPot.transform.parent = propsParent;
+		GameObject newTeaPot = Instantiate(TeaPot02);
+		PERSIST_PROPS.instance.allProps.Add (newTeaPot);
+		newTeaPot.transform.parent = propsParent;
 
 		myPE02.Play ();
 		mySE.Play ();
 
-		myStarMeter.AddStarToMeterFromWorldSpace(PrefabTeaPot.transform);
+		myStarMeter.AddStarToMeterFromWorldSpace(newTeaPot.transform);
 	}
 
 

@@ -24,7 +24,6 @@ public class HOTEL_Timer_Drink : MonoBehaviour {
 	private GameObject nextBox;
 
 
-	//STEP 02 : Adding references to components
 	[Header ("References to Components")]
 	public Animator myAnimator;
 	public AudioSource myAudioSource;
@@ -83,7 +82,7 @@ public class HOTEL_Timer_Drink : MonoBehaviour {
 		if (!timerPaused) {
 			RadialTimer.SetActive (false);
 
-			ServeSandwiches ();
+			ServeDrink ();
 
 			TimerButtonPressed (false);
 
@@ -96,10 +95,10 @@ public class HOTEL_Timer_Drink : MonoBehaviour {
 
 	}
 
-	private void ServeSandwiches() {
-		GameObject prefabFoodchick = Instantiate(Drink);
-		PERSIST_PROPS.instance.allProps.Add (prefabFoodchick);
-		prefabFoodchick.transform.parent = propsParent;
+	private void ServeDrink() {
+		GameObject newDrink = Instantiate(Drink);
+		PERSIST_PROPS.instance.allProps.Add (newDrink);
+		newDrink.transform.parent = propsParent;
 		myPE.Play ();
 		mySE.Play ();
 	}

@@ -24,7 +24,6 @@ public class HOTEL_Timer_Icecream : MonoBehaviour {
 	private GameObject nextBox;
 
 
-	//STEP 02 : Adding references to components
 	[Header ("References to Components")]
 	public Animator myAnimator;
 	public AudioSource myAudioSource;
@@ -83,7 +82,7 @@ public class HOTEL_Timer_Icecream : MonoBehaviour {
 		if (!timerPaused) {
 			RadialTimer.SetActive (false);
 
-			ServeSandwiches ();
+			ServeIcecream ();
 
 			TimerButtonPressed (false);
 
@@ -96,10 +95,10 @@ public class HOTEL_Timer_Icecream : MonoBehaviour {
 
 	}
 
-	private void ServeSandwiches() {
-		GameObject prefabFoodchick = Instantiate(Icecream);
-		PERSIST_PROPS.instance.allProps.Add (prefabFoodchick);
-		prefabFoodchick.transform.parent = propsParent;
+	private void ServeIcecream() {
+		GameObject newIcecream = Instantiate(Icecream);
+		PERSIST_PROPS.instance.allProps.Add (newIcecream);
+		newIcecream.transform.parent = propsParent;
 		myPE.Play ();
 		mySE.Play ();
 	}

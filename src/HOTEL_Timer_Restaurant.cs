@@ -24,7 +24,6 @@ public class HOTEL_Timer_Restaurant : MonoBehaviour {
 	private GameObject nextBox;
 
 
-	//STEP 02 : Adding references to components
 	[Header ("References to Components")]
 	public Animator myAnimator;
 	public AudioSource myAudioSource;
@@ -98,8 +97,8 @@ public class HOTEL_Timer_Restaurant : MonoBehaviour {
 
 	private void ServeSandwiches() {
 
-		foreach(GameObject prefabFIge in Sandwiches) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in Sandwiches) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}

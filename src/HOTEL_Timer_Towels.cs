@@ -24,7 +24,6 @@ public class HOTEL_Timer_Towels : MonoBehaviour {
 	private GameObject nextBox;
 
 
-	//STEP 02 : Adding references to components
 	[Header ("References to Components")]
 	public Animator myAnimator;
 	public AudioSource myAudioSource;
@@ -83,7 +82,7 @@ public class HOTEL_Timer_Towels : MonoBehaviour {
 		if (!timerPaused) {
 			RadialTimer.SetActive (false);
 
-			ServeSandwiches ();
+			ServeTowels ();
 
 			TimerButtonPressed (false);
 
@@ -96,10 +95,10 @@ public class HOTEL_Timer_Towels : MonoBehaviour {
 
 	}
 
-	private void ServeSandwiches() {
+	private void ServeTowels() {
 
-		foreach(GameObject prefabFIge in Towels) {
-			GameObject spawnedObject = Instantiate(prefabFIge);
+		foreach(GameObject prefab in Towels) {
+			GameObject spawnedObject = Instantiate(prefab);
 			PERSIST_PROPS.instance.allProps.Add (spawnedObject);
 			spawnedObject.transform.parent = propsParent;
 		}
